@@ -108,10 +108,11 @@ public class AppController : MonoBehaviour {
 				TimeSpan time = TimeSpan.FromSeconds(PlayerPrefs.GetInt("DailyTimer", 0) - cur_time + 1);
 				string time_string = string.Empty;
 
-				if (time.Hours < 10)
-					time_string += "0" + time.Hours + ":";
+				// Whole hours (TotalHours): just after a spin the 24 h left read 24:00:01, not 00:00:01.
+				if ((int)time.TotalHours < 10)
+					time_string += "0" + (int)time.TotalHours + ":";
 				else
-					time_string += time.Hours + ":";
+					time_string += (int)time.TotalHours + ":";
 
 				if (time.Minutes < 10)
 					time_string += "0" + time.Minutes + ":";

@@ -45,6 +45,53 @@ public class Game : MonoBehaviour
 		swapped
 	}
 
+	/// <summary>
+	/// Jewel bonus codes, the numbers setJewelBonus and LevelConfig use. The box levels must stay
+	/// consecutive: Jewel.DestroyBox steps a box down by subtracting one.
+	/// </summary>
+	public enum BonusModifier
+	{
+		normal = 0,
+		cross_bomb_bonus = 1,
+		horizontal_bomb_bonus = 2,
+		spectrum_cross_bomb_bonus = 3,
+		downfall_bonus = 4,
+		fairy_bonus = 5,
+		vertical_bomb_bonus = 7,
+		cage_bonus = 10,
+		cage_two_level_bonus = 11,
+		cage_three_level_bonus = 12
+	}
+
+	/// <summary>
+	/// Rope levels on a jewel; each hit takes one off.
+	/// </summary>
+	public enum ExtrasModifier
+	{
+		normal = 0,
+		one_extra_cage_level = 1,
+		two_extras_cage_level = 2,
+		three_extras_cage_level = 3
+	}
+
+	/// <summary>
+	/// The board art has seven jewel colours; below that the happy moment may add one more.
+	/// </summary>
+	public enum ColorsModifier
+	{
+		upper_limit_colors = 7
+	}
+
+	/// <summary>
+	/// Points for creating a bomb (Jewel.setBombByBonus), times the jewel's multiplier.
+	/// </summary>
+	public enum BonusPoints
+	{
+		v_h_bombs = 100,
+		cross_bomb = 150,
+		spectrum_bomb = 500
+	}
+
 	public GameObjects _gameObjects;
 
 	public ScoreSystem _scoreSystem;
@@ -471,6 +518,11 @@ public class Game : MonoBehaviour
 	{
 		this._iActualGameState = 0;
 		this.reserVar();
+		// Boosters are read again: stock won on the result screen since the level was built would
+		// otherwise be lost at the next use.
+		this._iBonusMove = PlayerPrefs.GetInt("bonusMove", 0);
+		this._iBonusDestroy = PlayerPrefs.GetInt("bonusDestroy", 0);
+		this._iBonusRandom = PlayerPrefs.GetInt("bonusRandom", 0);
 		this.restartActiveGameWorld();
 		this._scrReshuffleController._goChest.transform.localScale = Vector3.zero;
 	}

@@ -723,7 +723,8 @@ public class LevelConfig : MonoBehaviour {
 		);
 		
 
-		if(  _iGameWorld[ _iPosition ] == _confGame._iStartValue ){
+		// Hides the piece on holes (-1), as the tile layers do; 0 is a playable cell.
+		if(  _iGameWorld[ _iPosition ] == -1 ){
 			batchedSprite.localScale = _confGame._v3ScaleInv;
 			batchedSprite.baseScale = _confGame._v3ScaleInv;
 		}else{

@@ -163,6 +163,8 @@ public class MessageController : MonoBehaviour {
 		_iActualPlayingMess = _type;
 		_bIsActive	= true;
 		setSprite(_type);
+		// The happy-moment sound plays from setSprite; every other message plays its own here.
+		if(_type != M_HAPPY_MOMENT){playSound(_type);}
 		iTween.Stop(gameObject);
 
 		// reset drops the current type from the queue, so the same message is not replayed next
@@ -431,8 +433,8 @@ public class MessageController : MonoBehaviour {
 		}
 		else if(_type == M_HAPPY_MOMENT) {
 			_goMagicMoment.SetActive(true);
-			// Only the happy-moment message plays its sound here. The other messages rely on
-			// playSound being called.
+			// Only the happy-moment message plays its sound here. PlayMessage plays the others
+			// through playSound.
 			playMessageSound(_sound._acMagicMoment);
 		}
 	}

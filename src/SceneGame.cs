@@ -403,7 +403,7 @@ public class SceneGame : Scene
 		if (!isInited) return;
 
 		// Sprite "0" marks an earned star and "1" an unearned one. The thresholds are inclusive
-		// here, while checkEarnedScore and setFinalPropery use strict comparisons.
+		// here, while checkEarnedScore uses strict comparisons.
 		if (_iScore >= _configLevel._iScoreMaximum) {
 			_tk2dStar1.SetSprite ("SPR_levelstars/0");
 			_tk2dStar2.SetSprite ("SPR_levelstars/0");
@@ -1112,14 +1112,13 @@ public class SceneGame : Scene
 			}
 		} else if (_eState == GameState.win) {
 			if (!bGameOverProperties) {
-				// Strict comparisons: a win whose score equals a threshold exactly matches no
-				// branch, so no game-over scene is requested, although the flag below is still
-				// set.
-				if (_configLevel._iScoreMaximum < _iScore) {
+				// Inclusive comparisons, as in the win tests: a score equal to a threshold earns
+				// that star, so every win requests the game-over scene.
+				if (_configLevel._iScoreMaximum <= _iScore) {
 					_appController.GetSceneController ().SetSceneGameOver (_eGameMode, true, _iScore, 3, movesCounter, scoreBeforeHappy);
-				} else if (_configLevel._iScoreMedium < _iScore) {
+				} else if (_configLevel._iScoreMedium <= _iScore) {
 					_appController.GetSceneController ().SetSceneGameOver (_eGameMode, true, _iScore, 2, movesCounter, scoreBeforeHappy);
-				} else if (_configLevel._iScoreMinimum < _iScore) {
+				} else if (_configLevel._iScoreMinimum <= _iScore) {
 					_appController.GetSceneController ().SetSceneGameOver (_eGameMode, true, _iScore, 1, movesCounter, scoreBeforeHappy);
 				}
 				bGameOverProperties = true;

@@ -239,6 +239,8 @@ public class ScenesController : MonoBehaviour {
 	public void SetSceneGameOver( eGameMode _eMode, bool _bWin, int _iEarnedScore, int _iEarnedStars, int movesCounter, int scoreBeforeHappy ) {
 		_appController.GetMusicController().PlayResult();
 		_scrSceneGameOver.SetGameOverProperties( _eMode, _bWin, _iEarnedScore, _iEarnedStars, movesCounter, scoreBeforeHappy );		
+		// The level is over: the result screen and what follows it are no longer part of the game.
+		SetSceneGame( false );
 		// Game over always treats the game scene as the old scene, whatever is current.
 		SetActualScene( eScenes._eSceneGameOver, _scrSceneGameOver, _scrSceneGame );		
 	}
@@ -556,10 +558,11 @@ public class ScenesController : MonoBehaviour {
 
 	/// <summary>
 	/// Back navigation. Leaving game over frees the game first. An open reward on game over is
-	/// closed instead of changing scene, and the back action never leaves the lucky wheel.
+	/// closed instead of changing scene (the game is not freed then, so Restart still works), and
+	/// the back action never leaves the lucky wheel.
 	/// </summary>
 	private void setPrewiousScene() {
-		if ( _eActualScene == eScenes._eSceneGameOver ){
+		if ( _eActualScene == eScenes._eSceneGameOver && !GetGameOverScene().IsRewardShown() ){
 			FreeGame();
 		}
 			

@@ -21,7 +21,7 @@ public class ElementSounds
 
 [RequireComponent(typeof(Animation))]
 [RequireComponent(typeof(AudioSource))]
-public class AudioVideoComponent : MonoBehaviour
+public class UniversalAVComponents : MonoBehaviour
 {
 	public eAnimationType		_eAnimationType;
 	public ElementAnimations	_animations;
@@ -92,10 +92,10 @@ public class AudioVideoComponent : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Both overloads must run before any Play call; until then _animationSource is unset. A
+	/// Init or InitComponents(eType) must run before any Play call; until then _animationSource is unset. A
 	/// missing AudioSource is tolerated here but not by the single-argument PlayAudioClipComponent.
 	/// </summary>
-	public virtual void InitComponents()
+	public virtual void Init()
 	{
 		_eAnimationType 	= eAnimationType._eUnityAnimation;
 		_animationSource	= GetComponent<Animation>();
