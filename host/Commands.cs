@@ -14,7 +14,7 @@ public static class Commands
 {
 	public const string Help =
 		"commands: wait <seconds> | click <object name> | drag <col> <row> <up|down|left|right> | " +
-		"swipe <up|down> | tap | key <KeyCode> | pause | resume | show | quit";
+		"swipe <up|down> | tap [<col> <row>] | key <KeyCode> | pause | resume | show | quit";
 
 	/// <summary>The "App" object of the current world.</summary>
 	public static GameObject Root { get; private set; }
@@ -53,6 +53,7 @@ public static class Commands
 			case "drag/4" when int.TryParse(a[1], out col) && int.TryParse(a[2], out row) && dir != null: Drag(col, row, dir.Value); break;
 			case "swipe/2" when dir != null && dir.Value.x == 0f: Swipe(dir.Value); break;
 			case "tap/1": Tap(); break;
+			case "tap/3" when int.TryParse(a[1], out col) && int.TryParse(a[2], out row): TapJewel(col, row); break;
 			case "key/2": Key(a[1]); break;
 			case "pause/1": Pause(true); break;
 			case "resume/1": Pause(false); break;
@@ -115,6 +116,17 @@ public static class Commands
 	static void Tap()
 	{
 		MouseStroke(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f), new Vector2(0f, 0f), 0f, 0);
+		Frames(3);
+	}
+
+	/// <summary>A click on the jewel at (col, row): pressed for two frames without moving, then released.</summary>
+	static void TapJewel(int col, int row)
+	{
+		Jewel jewel = Jewels().FirstOrDefault(j => j._iX == col && j._iY == row);
+		if (jewel == null) { Print("no jewel at " + col + " " + row); return; }
+		Vector3 at = Camera.main.WorldToScreenPoint(jewel.transform.position);
+		at.z = 0f;
+		MouseStroke(at, new Vector2(0f, 0f), 0f, 1);
 		Frames(3);
 	}
 

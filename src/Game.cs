@@ -458,6 +458,12 @@ public class Game : MonoBehaviour
 			{
 				return false;
 			}
+			// A bomb pair's blast (coroutine) or fireballs started by this move are not queued yet:
+			// wait for them, or the last move is judged before it catches anything.
+			if (this.classicBombAnim || this._scrFireballController.isFireballsInProgress())
+			{
+				return false;
+			}
 			if (this._bCheckForCombo)
 			{
 				return false;
