@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using TMPro;
 
 /// <summary>
 /// Base of every screen: activation, the staggered show/hide of its registered elements and the
@@ -178,6 +179,13 @@ public class Scene : MonoBehaviour {
 		default:
 			return eScenes._eSceneMenu;
 		}
+	}
+
+	// a text of the table, in the font for the language
+	protected void setText(GameObject _go, int _iTextId) {
+		TextMeshPro _fnt = _go.GetComponent<TextMeshPro>();
+		_fnt.font = _appController.SwapFontAsset(_fnt.font);
+		_fnt.text = _appController.GetConfigTexts().getString(_iTextId);
 	}
 
 	public void SetPositions(float x) {

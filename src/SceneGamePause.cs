@@ -80,12 +80,6 @@ public class SceneGamePause : Scene {
 		_fntQuestion.font = _appController.SwapFontAsset(_fntQuestion.font);
 	}
 
-	private void setText(GameObject _go, int _iTextId) {
-		TextMeshPro _fnt = _go.GetComponent<TextMeshPro>();
-		_fnt.font = _appController.SwapFontAsset(_fnt.font);
-		_fnt.text = _appController.GetConfigTexts().getString(_iTextId);
-	}
-
 	public override void Show() {
 		Activate();
 		base.Show();

@@ -91,12 +91,6 @@ public class SceneLuckyWheel : Scene {
 		_fntBoosterDesc.font = _appController.SwapFontAsset(_fntBoosterDesc.font);
 	}
 
-	private void setText(GameObject _go, int _iTextId) {
-		TextMeshPro _fnt = _go.GetComponent<TextMeshPro>();
-		_fnt.font = _appController.SwapFontAsset(_fnt.font);
-		_fnt.text = _appController.GetConfigTexts().getString(_iTextId);
-	}
-
 	public override void Show() {
 		Activate();
 		base.Show();
