@@ -11,6 +11,10 @@ public class Scene : MonoBehaviour {
 
 	protected AppController			_appController;
 
+	// the scene's own show/hide clip and sound, besides its elements'
+	public SceneAnimations			_sceneAnimations;
+	public SceneSounds				_sceneSounds;
+
 	// elementy sceny v poradi registracie; ich oneskorenia vychadzaju z tohto poradia
 	private List<UniversalAVComponents>	_lElements = new List<UniversalAVComponents>();
 
@@ -35,9 +39,23 @@ public class Scene : MonoBehaviour {
 
 	// scene-level part of showing; the subclasses activate and show their elements around it
 	public virtual void Show() {
+		playScene(_sceneAnimations._acShow, _sceneSounds._acShow);
 	}
 
 	public virtual void Hide() {
+		playScene(_sceneAnimations._acHide, _sceneSounds._acHide);
+	}
+
+	// the sound only while sounds are on, as for the buttons
+	private void playScene(AnimationClip _clip, AudioClip _sound) {
+		Animation _animation = GetComponent<Animation>();
+		_animation.clip = _clip;
+		_animation.Play();
+		if (_appController.IsEnableSounds()) {
+			AudioSource _audio = GetComponent<AudioSource>();
+			_audio.clip = _sound;
+			_audio.Play();
+		}
 	}
 
 	public void ShowAllElements() {
@@ -192,7 +210,8 @@ public class Scene : MonoBehaviour {
 		transform.localPosition = new Vector3(x, transform.localPosition.y, transform.localPosition.z);
 	}
 
-	// the base scene holds nothing to free; SceneGame frees its board
+	// stops what the scene still has running (SceneGame frees its board first)
 	public virtual void FreeMemory() {
+		StopAllCoroutines();
 	}
 }
