@@ -78,7 +78,7 @@ public static class SceneBuilder
 	};
 
 	/// <summary>Value-type fields an inspector sets (all others keep their defaults).</summary>
-	static readonly Dictionary<string, int> Values = new Dictionary<string, int> {
+	static readonly Dictionary<string, object> Values = new Dictionary<string, object> {
 		["ScoreSystem._iScoreJewel"] = 20, ["ScoreSystem._iScoreBlock"] = 50,
 		["ScoreSystem._iScoreEscape"] = 100, ["ScoreSystem._iScoreCage"] = 30,
 		["ScoreSystem._iScoreBox"] = 40, ["ScoreSystem._iScoreAround"] = 150,
@@ -86,6 +86,7 @@ public static class SceneBuilder
 		["ScoreSystem._iScoreVertical"] = 100, ["ScoreSystem._iScoreHorizontal"] = 100,
 		["ScoreSystem._iScoreAroundComb"] = 250, ["ScoreSystem._iScoreDownFall"] = 200,
 		["ScoreSystem._iScoreSpektrum"] = 500, ["ScoreSystem._iScoreHappyMmnt"] = 100,
+		["LevelConfig._v3ScalePortrait"] = Vector3.one,
 	};
 
 	/// <summary>Clip fields whose clip the code asks for by name; other clips take the field name.</summary>
@@ -176,8 +177,8 @@ public static class SceneBuilder
 			Type ft = f.FieldType;
 			object cur = f.GetValue(target);
 			string holder = f.DeclaringType.Name;
-			if (Values.TryGetValue(holder + "." + f.Name, out int v))
-				f.SetValue(target, Convert.ChangeType(v, ft));
+			if (Values.TryGetValue(holder + "." + f.Name, out object v))
+				f.SetValue(target, v);
 			else if (ft.IsArray && IsAsset(ft.GetElementType()))
 				f.SetValue(target, FillArray((Array)cur, ft.GetElementType(), f.Name, owner));
 			else if (!IsNull(cur) && !IsHolder(ft))

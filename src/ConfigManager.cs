@@ -24,9 +24,6 @@ public class ConfigManager : MonoBehaviour {
 		_confLevel	= GetComponent<LevelConfig>();
 		_confText	= GetComponent<TextConfig>();
 
-		// The portrait scale the scene holds for the board (initAllPositions multiplies by it).
-		_confLevel._v3ScalePortrait = Vector3.one;
-
 		_confText.loadConfig(Resources.Load<TextConfigData>(_sTextsPath));
 
 		// One level per file, numbered from 1 without gaps.
