@@ -79,7 +79,7 @@ public static class Commands
 		for (int i = 0; i < n && !Finished; i++) Step();
 	}
 
-	/// <summary>Steps until that much game time has passed (at least one frame), as Engine.Run.</summary>
+	/// <summary>Steps until that much game time has passed (at least one frame).</summary>
 	static void Wait(float seconds)
 	{
 		float end = Time.time + seconds;

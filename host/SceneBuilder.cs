@@ -68,6 +68,7 @@ public static class SceneBuilder
 	/// <summary>Windows that open on demand: what sits inside them, and that they are saved closed.</summary>
 	static readonly Dictionary<string, string> Inside = new Dictionary<string, string> {
 		["MenuComponents._goBtnQuitYes"] = "_goQuitWindow", ["MenuComponents._goBtnQuitNo"] = "_goQuitWindow",
+		["MenuComponents._goQuitLabel"] = "_goQuitWindow",
 		 ["SceneGameOverComponents._goTopLabel"] = "_goWinWindow",
 		["SceneGameOverComponents._goCount"] = "_goWinWindow", ["SceneGameOverComponents._goBooster"] = "_goWinWindow",
 		["SceneGameOverComponents._goDesc"] = "_goWinWindow",
@@ -80,7 +81,7 @@ public static class SceneBuilder
 	/// <summary>Value-type fields an inspector sets (all others keep their defaults).</summary>
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object> {
 		["ScoreSystem._iScoreJewel"] = 20, ["ScoreSystem._iScoreBlock"] = 50,
-		["ScoreSystem._iScoreEscape"] = 100, ["ScoreSystem._iScoreCage"] = 30,
+		["ScoreSystem._iScoreEscape"] = 2000, ["ScoreSystem._iScoreCage"] = 30,
 		["ScoreSystem._iScoreBox"] = 40, ["ScoreSystem._iScoreAround"] = 150,
 		["ScoreSystem._iScoreDoubleAroundComb"] = 400, ["ScoreSystem._iScoreHorVerComb"] = 300,
 		["ScoreSystem._iScoreVertical"] = 100, ["ScoreSystem._iScoreHorizontal"] = 100,

@@ -1,5 +1,4 @@
 // Stand-in for the engine's frame loop (the host and tests drive it), written from the game's callers.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -48,13 +47,6 @@ namespace UnityEngine
 			iTween.StepAll(Time.deltaTime);
 			FlushDestroys();
 			Input.EndFrame();
-		}
-
-		// Steps until that much game time has passed (at least one frame).
-		public static void Run(float seconds)
-		{
-			int n = Math.Max(1, (int)Math.Ceiling(seconds / Time.deltaTime - 1e-3));
-			for (int i = 0; i < n; i++) Step();
 		}
 
 		// Stand-in only: sends OnApplicationPause(paused) to the behaviours of active objects.

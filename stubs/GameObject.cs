@@ -94,12 +94,5 @@ namespace UnityEngine
 			foreach (var c in components.ToArray())
 				if (c is MonoBehaviour mb && !mb.destroyed) Messages.Send(mb, methodName, value);
 		}
-
-		// Active, non-prefab objects only.
-		public static GameObject Find(string name)
-		{
-			foreach (var go in Engine.objects) if (go.running && go.name == name) return go;
-			return null;
-		}
 	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
 		class Store
 		{
 			public Dictionary<string, int> ints = new Dictionary<string, int>();
-			public Dictionary<string, string> strings = new Dictionary<string, string>();
 		}
 
 		static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
@@ -38,13 +37,9 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue) => S.ints.TryGetValue(key, out var v) ? v : defaultValue;
 		public static int GetInt(string key) => GetInt(key, 0);
-		public static string GetString(string key, string defaultValue) => S.strings.TryGetValue(key, out var v) ? v : defaultValue;
-		public static string GetString(string key) => GetString(key, "");
 
 		// Every change is written at once, so nothing is lost when the host stops.
 		public static void SetInt(string key, int value) { S.ints[key] = value; Save(); }
-		public static void SetString(string key, string value) { S.strings[key] = value; Save(); }
-		public static void DeleteAll() { store = new Store(); Save(); }
 
 		public static void Save()
 		{

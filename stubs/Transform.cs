@@ -34,23 +34,8 @@ namespace UnityEngine
 			gameObject.Refresh();
 		}
 
-		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-
-		// A child by name, or a path "a/b".
-		public Transform Find(string n)
-		{
-			Transform t = this;
-			foreach (var part in n.Split('/'))
-			{
-				Transform next = null;
-				foreach (var c in t.children) if (c.gameObject.name == part) { next = c; break; }
-				if (next is null) return null;
-				t = next;
-			}
-			return t;
-		}
 
 		public void Translate(float x, float y, float z) => localPosition = localPosition + new Vector3(x, y, z);
 	}

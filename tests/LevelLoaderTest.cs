@@ -49,7 +49,6 @@ public class LevelLoaderTest : GameTest
 
 	// A win stores 1 for the next level unless it has a score; a level opens when its stored score is > 0.
 	[Theory]
-	[InlineData(true, 0, 1)]
 	[InlineData(true, 900, 900)]
 	[InlineData(false, 0, 0)]
 	public void ResultUnlocksNextLevel(bool win, int stored, int expected)

@@ -64,7 +64,7 @@ public class LevelSelectTest : GameTest
 		string shown = Do("wait 3", "show");
 		Assert.Contains("scene: _eSceneLevel", shown);
 		Assert.Contains("_goFntTitle: Level 4", shown);
-		tk2dBatchedSprite[] pieces = GameObject.Find("1.Jewels").GetComponent<tk2dStaticSpriteBatcher>().batchedSprites;
+		tk2dBatchedSprite[] pieces = Scenes._scenes._goSceneLevel.GetComponentInChildren<tk2dStaticSpriteBatcher>().batchedSprites;
 		Assert.Equal(56, pieces.Length);
 		Assert.Equal(2, pieces.Count(p => p.localScale.Equals(Vector3.zero)));
 		Assert.Contains("board: 7x8", Do("click _goBtnPlay", "wait 3", "show"));

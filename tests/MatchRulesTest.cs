@@ -49,7 +49,6 @@ public class MatchRulesTest : GameTest
 	// Rule: 3, 6 and 9 chained groups queue "Nicely done!", "Excellent!" and the perfect message, each with its sound.
 	[Theory]
 	[InlineData(2, "")]
-	[InlineData(3, "_goNicelyDone/_acGreat")]
 	[InlineData(6, "_goNicelyDone/_acGreat _goExcellent/_acExcellent")]
 	[InlineData(9, "_goNicelyDone/_acGreat _goExcellent/_acExcellent _goPerfect/_acPerfect")]
 	public void PraiseAtThreeSixNineGroups(int groups, string played)

@@ -94,9 +94,9 @@ public class MenuTest : GameTest
 	{
 		System.Environment.SetEnvironmentVariable("LANG", "ru_RU.UTF-8");
 		Start();
-		Assert.Contains("_goQuitLabel: Действительно выйти?", Do("show"));
+		Assert.Contains("_goQuitLabel: Действительно выйти?", Do("click _goBtnQuit", "wait 1", "show"));
 		Assert.Same(Commands.App.fontsRU[0], On<TextMeshPro>("_goQuitLabel").font);
-		Assert.Contains("_goLabel: Выбор уровня", Do("click _goBtnPlay", "wait 3", "show"));
+		Assert.Contains("_goLabel: Выбор уровня", Do("click _goBtnQuitNo", "wait 1", "click _goBtnPlay", "wait 3", "show"));
 	}
 
 	// Input is locked while a screen comes in, and a click goes through once it has.

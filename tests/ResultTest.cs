@@ -95,7 +95,8 @@ public class ResultTest : GameTest
 		Assert.Equal(0, PlayerPrefs.GetInt("bonusMove") + PlayerPrefs.GetInt("bonusDestroy") + PlayerPrefs.GetInt("bonusRandom"));
 	}
 
-	// Slips A1 and A5: with the reward closed by back, Restart works and the won booster is used, not lost.
+	// With the reward closed by back the level stays loaded, so Restart works, and the restart reads the
+	// booster counts again, so the won booster is used, not lost.
 	[Fact]
 	public void RewardBoosterKeptAfterRestart()
 	{
@@ -110,7 +111,8 @@ public class ResultTest : GameTest
 		Assert.Contains("_goModeLblMoves: 1\n", shown);
 	}
 
-	// Slip A4: after a paused level ended on the result screen, back from About goes to the menu.
+	// A paused level that ended on the result screen no longer counts as the open game: back from About
+	// goes to the menu.
 	[Fact]
 	public void AboutBackGoesToMenuAfterLevel()
 	{

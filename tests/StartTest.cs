@@ -8,6 +8,7 @@ public class StartTest : GameTest
 		Start();
 		string shown = Do("show");
 		Assert.Contains("scene: _eSceneMenu", shown);
-		Assert.Contains("_goQuitLabel: Do you really want to quit?", shown);
+		Assert.Contains("buttons: _goBtnPlay _goBtnMusic[IMG_music_on] _goBtnInstructions _goBtnAbout _goBtnQuit\n", shown);
+		Assert.DoesNotContain("_goQuitLabel", shown);
 	}
 }
