@@ -5,30 +5,22 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public abstract class CustomYieldInstruction
+	public sealed class WaitWhile
 	{
-		public abstract bool keepWaiting { get; }
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
+		internal readonly Func<bool> predicate;
 		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting => predicate();
 	}
 
 	// yield null waits a frame; WaitForSeconds waits that much game time (at least a frame);
 	// WaitWhile is checked at once and then each frame; a nested IEnumerator runs in place;
 	// a yielded Coroutine is waited for.
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		readonly MonoBehaviour owner;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -44,7 +36,7 @@ namespace UnityEngine
 		{
 			switch (wait)
 			{
-				case CustomYieldInstruction c: return !c.keepWaiting;
+				case WaitWhile w: return !w.predicate();
 				case Coroutine c: return c.done;
 				case WaitForSeconds _: return Engine.frame > waitFrame && Engine.time >= waitUntil - 1e-5;
 				default: return Engine.frame > waitFrame;

@@ -21,12 +21,11 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		[field: SerializeField] public Vector3 size { get; set; } = Vector3.one;
-		[field: SerializeField] public Vector3 center { get; set; }
 	}
 
 	public class Physics
 	{
-		// Among active, enabled BoxColliders whose box (world position + center +- size/2, no scale)
+		// Among active, enabled BoxColliders whose box (world position +- size/2, no scale)
 		// holds the ray's x,y, the one whose centre is nearest to it wins. Depth and maxDistance are not used.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
@@ -38,7 +37,7 @@ namespace UnityEngine
 				foreach (var c in go.components)
 				{
 					if (!(c is BoxCollider b) || !b.enabled || b.destroyed) continue;
-					Vector3 p = go.transform.position + b.center;
+					Vector3 p = go.transform.position;
 					float dx = ray.origin.x - p.x, dy = ray.origin.y - p.y, d = dx * dx + dy * dy;
 					if (Mathf.Abs(dx) <= b.size.x / 2f && Mathf.Abs(dy) <= b.size.y / 2f && d < best) { best = d; hitInfo.collider = b; }
 				}
