@@ -148,9 +148,9 @@ public class Fireball : MonoBehaviour {
 		
 		_v3RiseCenter = _v3PosStart - _v3PosCenter;
 		_v3SelCenter = _v3PosEnd - _v3PosCenter;
-		// Vector3.Lerp clamps the fraction at 1, so the ball rests on the end cell until the
+		// Vector3.Slerp clamps the fraction at 1, so the ball rests on the end cell until the
 		// ending state takes over.
-		this.transform.localPosition = Vector3.Lerp(_v3RiseCenter, _v3SelCenter, _f_DisOver);
+		this.transform.localPosition = Vector3.Slerp(_v3RiseCenter, _v3SelCenter, _f_DisOver);
 		
 		this.transform.localPosition += _v3PosCenter;
 		
@@ -212,6 +212,7 @@ public class Fireball : MonoBehaviour {
 			return;
 
 		_audioSource.clip = _clip;
+		_audioSource.Play();
 	}
 	
 	/* === OTHER === */

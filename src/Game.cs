@@ -825,7 +825,7 @@ public class Game : MonoBehaviour
 		{
 			for (int l = this._confGame._iStartValue; l < (int)this._confLevel._iTOTAL_COLS; l++)
 			{
-				if (this._confLevel._iGameJewels[num] <= this._confLevel._iTotalColors)
+				if (this._confLevel._iGameJewels[num] <= this._confLevel._iTotalColors && this._confLevel._iGameJewels[num] != -1)
 				{
 					this.restartJewel(l, k, num, this._confLevel._iGameJewels[num], this._confLevel._iGameJewelBonus[num], this._confLevel._iGameJewelExtra[num]);
 				}

@@ -433,8 +433,6 @@ public class Jewel : MonoBehaviour
 
             default:
             {
-                updateJewelBonusAnimation();
-                updateJewelBehaviour();
                 break;
             }
         }
@@ -1120,7 +1118,7 @@ public class Jewel : MonoBehaviour
                 {
                     break;
                 }
-                else if (_gameController.isPossibleGamePosition(_iX, i + 1))
+                else if (_gameController.isPossibleGamePosition(j, i + 1))
                 {
                     if (_gameController.getAllJewels()[j, i + 1] != null)
                     {

@@ -707,6 +707,7 @@ public class LevelConfig : MonoBehaviour {
 		}
 		
 		_iLastJewelType = _iType;
+		batchedSprite.spriteId = _tk2dSpriteCollection.GetSpriteIdByName( _confGame._sGameObjectName + _iType );
 			
 		//	NOT USED
 		if( _iBonus != 0 ){ 

@@ -161,15 +161,15 @@ public class MessageController : MonoBehaviour {
 		// it, old rotation and alpha callbacks would fight the new ones.
 		_iType	= _type;
 		_iActualPlayingMess = _type;
-		_bIsActive	= true;
 		setSprite(_type);
 		// The happy-moment sound plays from setSprite; every other message plays its own here.
 		if(_type != M_HAPPY_MOMENT){playSound(_type);}
 		iTween.Stop(gameObject);
 
 		// reset drops the current type from the queue, so the same message is not replayed next
-		// frame.
+		// frame. It also clears the active flag, which is set again after it.
 		reset();
+		_bIsActive	= true;
 
 		Hashtable hshTable = null;
 

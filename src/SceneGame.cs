@@ -402,8 +402,8 @@ public class SceneGame : Scene
 
 		if (!isInited) return;
 
-		// Sprite "0" marks an earned star and "1" an unearned one. The thresholds are inclusive
-		// here, while checkEarnedScore uses strict comparisons.
+		// Sprite "0" marks an earned star and "1" an unearned one. The thresholds are inclusive,
+		// as in the end checks.
 		if (_iScore >= _configLevel._iScoreMaximum) {
 			_tk2dStar1.SetSprite ("SPR_levelstars/0");
 			_tk2dStar2.SetSprite ("SPR_levelstars/0");
@@ -1054,18 +1054,18 @@ public class SceneGame : Scene
 
 	/// <summary>
 	/// Any stars still unearned while moves remain give the happy state, which spends the rest
-	/// through playHappyMoment. Comparisons are strict, so a score equal to the minimum threshold
-	/// loses here.
+	/// through playHappyMoment. Comparisons are inclusive, so a score equal to a threshold earns
+	/// that star.
 	/// </summary>
 	private void checkEarnedScore(){
-		if (_iScore > _configLevel._iScoreMaximum) {
+		if (_iScore >= _configLevel._iScoreMaximum) {
 			if (_iMoves > 0)
 				setFinalPropery (3, GameState.happy); 
 			else if (_scrGame.happyMomentBombExists ())
 				setFinalPropery (3, GameState.happy); 
 			else
 				setFinalPropery (3, GameState.win);
-		} else if (_iScore > _configLevel._iScoreMedium) {
+		} else if (_iScore >= _configLevel._iScoreMedium) {
 			// With no moves left, the medium and minimum branches still pass 3 as the star count.
 			// The stars actually reported on a win come from the score test in setFinalPropery.
 			if (_iMoves > 0)
@@ -1074,7 +1074,7 @@ public class SceneGame : Scene
 				setFinalPropery (3, GameState.happy); 
 			else
 				setFinalPropery (3, GameState.win);
-		} else if (_iScore > _configLevel._iScoreMinimum) {
+		} else if (_iScore >= _configLevel._iScoreMinimum) {
 			if (_iMoves > 0)
 				setFinalPropery (1, GameState.happy); 
 			else if (_scrGame.happyMomentBombExists ())

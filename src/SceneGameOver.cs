@@ -485,12 +485,10 @@ public class SceneGameOver : Scene
 						maskTimer = 0.5f;
 					}
 
-					float _fPercent = maskTimer;
+					float _fPercent = maskTimer / 0.5f;
 
 					if (maskShown)
 					{
-						// maskTimer runs only from 0 to 0.5, so the lerp reaches alpha 0.3 and not
-						// 0.6.
 						maskColor.a = Mathf.Lerp(0f, 0.6f, _fPercent);
 						_sprMask.color = maskColor;
 					}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -290,7 +291,7 @@ public class TextConfig : MonoBehaviour {
 		if(_strGetFullText.Length <=1)
 			return _fHeight;
 
-		float.TryParse(_strGetFullText[1].ToString(),out _fHeight);
+		float.TryParse(_strGetFullText[1].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out _fHeight);
 		return _fHeight;
 	}
 

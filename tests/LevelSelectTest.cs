@@ -54,7 +54,7 @@ public class LevelSelectTest : GameTest
 		Assert.Equal(1, TmpData._iLevelId);
 	}
 
-	// The level preview shows its title and draws the board, pieces hidden only on holes, and plays it.
+	// The level preview shows its title and draws the board, pieces of every colour hidden only on holes, and plays it.
 	[Fact]
 	public void LevelPreviewShowsAndPlays()
 	{
@@ -67,6 +67,8 @@ public class LevelSelectTest : GameTest
 		tk2dBatchedSprite[] pieces = Scenes._scenes._goSceneLevel.GetComponentInChildren<tk2dStaticSpriteBatcher>().batchedSprites;
 		Assert.Equal(56, pieces.Length);
 		Assert.Equal(2, pieces.Count(p => p.localScale.Equals(Vector3.zero)));
+		int[] jewels = Enumerable.Range(0, 7).Select(i => pieces[0].spriteCollection.GetSpriteIdByName("jewel" + i)).ToArray();
+		Assert.Equal(jewels.Order(), pieces.Select(p => p.spriteId).Distinct().Order());
 		Assert.Contains("board: 7x8", Do("click _goBtnPlay", "wait 3", "show"));
 	}
 }

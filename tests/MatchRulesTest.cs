@@ -46,11 +46,12 @@ public class MatchRulesTest : GameTest
 		.Select(j => new[] { j._components._goRopeLevel1, j._components._goRopeLevel2, j._components._goRopeLevel3,
 			j._components._goBoxLevel1, j._components._goBoxLevel2, j._components._goBoxLevel3 }.Count(g => g.activeSelf).ToString()));
 
-	// Rule: 3, 6 and 9 chained groups queue "Nicely done!", "Excellent!" and the perfect message, each with its sound.
+	// Rule: 3, 6 and 9 chained groups queue "Nicely done!", "Excellent!" and the perfect message, each with its sound
+	// and shown for its 2 s before the next one starts (@ the whole second it starts).
 	[Theory]
 	[InlineData(2, "")]
-	[InlineData(6, "_goNicelyDone/_acGreat _goExcellent/_acExcellent")]
-	[InlineData(9, "_goNicelyDone/_acGreat _goExcellent/_acExcellent _goPerfect/_acPerfect")]
+	[InlineData(6, "_goNicelyDone/_acGreat@0 _goExcellent/_acExcellent@2")]
+	[InlineData(9, "_goNicelyDone/_acGreat@0 _goExcellent/_acExcellent@2 _goPerfect/_acPerfect@4")]
 	public void PraiseAtThreeSixNineGroups(int groups, string played)
 	{
 		Play("board1");
@@ -60,7 +61,7 @@ public class MatchRulesTest : GameTest
 		string seen = "";
 		for (float t = Time.time; Time.time - t < 8f; Commands.Step())
 			foreach (string name in new[] { "_goNicelyDone", "_goExcellent", "_goPerfect" })
-				if (Shown(name) && sound.isPlaying && !seen.Contains(name)) seen += " " + name + "/" + sound.clip.name;
+				if (Shown(name) && sound.isPlaying && !seen.Contains(name)) seen += " " + name + "/" + sound.clip.name + "@" + (int)(Time.time - t);
 		Assert.Equal(played, seen.Trim());
 	}
 }

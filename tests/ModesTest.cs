@@ -102,6 +102,16 @@ public class ModesTest : GameTest
 		Assert.Contains("_goFntTitle: " + title, shown);
 	}
 
+	// Goal modes: five pieces collected at the start give exactly the minimum (1000), which earns the star.
+	[Fact]
+	public void GoalReachedAtTheMinimumScoreWins()
+	{
+		Play("modesDownfallExact");
+		string shown = UntilResult();
+		Assert.Contains("Score Before Happy: 1000", shown);
+		Assert.Contains("_goFntTitle: You win!", shown);
+	}
+
 	// Happy moment: a win with two moves left fires them off (text 45) and adds points before the result.
 	[Fact]
 	public void HappyMomentSpendsTheMovesLeftForPoints()
