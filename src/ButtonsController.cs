@@ -120,7 +120,7 @@ public class ButtonsController : MonoBehaviour
         foreach (Transform child in appController.GetSceneController().GetMenuScene().GetPlayButton().transform)
         {
             // Hides only children that carry a SvetluskaAnim component.
-            if ((bool)child.GetComponent<SvetluskaAnim>())
+            if (child.GetComponent<SvetluskaAnim>())
                 child.gameObject.SetActive(false);
         }
     }

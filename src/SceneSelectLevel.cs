@@ -89,7 +89,7 @@ public class SceneSelectLevel : Scene
 			}
 			if (groupIndex < 12)
 			{
-				GameObject go = (GameObject)GameObject.Instantiate(prefabBtn);
+				GameObject go = GameObject.Instantiate(prefabBtn);
 				go.name = (groupIndex+1)+".BtnLevel";
 				go.transform.parent = currentLevelGroup.transform;
 				// Every third button starts a new row: step left 5 and down 2.5, undoing the two
@@ -131,14 +131,14 @@ public class SceneSelectLevel : Scene
 		Vector3 posLeftArrow = new Vector3(posSet.x-1.5f,0,-1f);
 		Vector3 posRightArrow = new Vector3(-posSet.x+1.5f,0,-1f);
 		
-		GameObject nextArrow = (GameObject)GameObject.Instantiate(leftArrowPrefab);
+		GameObject nextArrow = GameObject.Instantiate(leftArrowPrefab);
 		nextArrow.name = "UpArrow";
 		nextArrow.transform.parent = _components._goSets.transform;
 		nextArrow.transform.localPosition = posLeftArrow;
 		nextArrow.transform.localScale = Vector3.one;
 		nextArrow.transform.eulerAngles = new Vector3(0,0,0);
 		
-		GameObject prevArrow = (GameObject)GameObject.Instantiate(rightArrowPrefab);
+		GameObject prevArrow = GameObject.Instantiate(rightArrowPrefab);
 		prevArrow.name = "DownArrow";
 		prevArrow.transform.parent = _components._goSets.transform;
 		prevArrow.transform.localPosition = posRightArrow;
@@ -153,7 +153,7 @@ public class SceneSelectLevel : Scene
 		
 		for (int i=0;i<currentGroupIndex;i++)
 		{
-			GameObject go = (GameObject)GameObject.Instantiate(setPrefab);
+			GameObject go = GameObject.Instantiate(setPrefab);
 			go.name = (i+1)+".set";
 			go.transform.parent = _components._goSets.transform;
 			go.transform.localPosition = posSet;
@@ -340,7 +340,7 @@ public class SceneSelectLevel : Scene
         {
             if (sceneSelLvl.GetComponent<SceneSelectLevel>()._components._goBtnLevels[i].GetComponent<ButtonLevel>().IsUnlocked())
             {
-                activeLevelSet = (int)(i/12);
+                activeLevelSet = i/12;
                 break;
             }    
         }
