@@ -73,10 +73,10 @@ public class SceneGamePause : Scene {
 	}
 
 	private void setTexts() {
-		setText(_components._goTxtTitle, 50);
-		setText(_components._goTxtAgain, 1);
-		setText(_components._goTxtBack, 3);
-		setText(_components._goTxtRules, 2);
+		setText(_components._goTxtTitle, TextConfig._TEXT_PAUSE);
+		setText(_components._goTxtAgain, TextConfig._TEXT_RESTART);
+		setText(_components._goTxtBack, TextConfig._TEXT_BACKTOMENU);
+		setText(_components._goTxtRules, TextConfig._TEXT_INSTRUCTIONS);
 		_fntQuestion.font = _appController.SwapFontAsset(_fntQuestion.font);
 	}
 
@@ -115,7 +115,7 @@ public class SceneGamePause : Scene {
 
 	// the question names what is asked: restart (1) or back to the levels (3)
 	public void ShowConfirmationWindow() {
-		_fntQuestion.text = _appController.GetConfigTexts().getString(_bRestart ? 1 : 3);
+		_fntQuestion.text = _appController.GetConfigTexts().getString(_bRestart ? TextConfig._TEXT_RESTART : TextConfig._TEXT_BACKTOMENU);
 		setConfirmationWindow(true);
 	}
 

@@ -41,7 +41,7 @@ public class SceneLuckyWheel : Scene {
 
 	// per booster (0 move, 1 destroy, 2 random): pref, texts, icon; as the result screen's reward
 	private static readonly string[] _sBoosterPrefs = { "bonusMove", "bonusDestroy", "bonusRandom" };
-	private static readonly int[] _iBoosterTexts = { 33, 35, 37 };
+	private static readonly int[] _iBoosterTexts = { TextConfig._TEXT_EXTRA_MOVE, TextConfig._TEXT_DESTROY, TextConfig._TEXT_BUG_INVASION };
 	private static readonly string[] _sBoosterSprites = { "IMG_barbonus3", "IMG_barbonus2", "IMG_barbonus1" };
 
 	public override void Init(AppController _controller) {
@@ -84,8 +84,8 @@ public class SceneLuckyWheel : Scene {
 	}
 
 	private void setTexts() {
-		setText(_components._goTxtTitle, 30);
-		setText(_components._goTxtButton, 31);
+		setText(_components._goTxtTitle, TextConfig._TEXT_LUCKY_WHEEL);
+		setText(_components._goTxtButton, TextConfig._TEXT_SPIN);
 		_fntNote.font = _appController.SwapFontAsset(_fntNote.font);
 		_fntBooster.font = _appController.SwapFontAsset(_fntBooster.font);
 		_fntBoosterDesc.font = _appController.SwapFontAsset(_fntBoosterDesc.font);
@@ -110,7 +110,7 @@ public class SceneLuckyWheel : Scene {
 		_components._goBtnSpin.SetActive(true);
 		_components._goTxtButton.SetActive(true);
 		_components._goTxtNote.SetActive(true);
-		_fntNote.text = _appController.GetConfigTexts().getString(PlayerPrefs.GetInt("firstLuckyWheel", 0) == 1 ? 48 : 32);
+		_fntNote.text = _appController.GetConfigTexts().getString(PlayerPrefs.GetInt("firstLuckyWheel", 0) == 1 ? TextConfig._TEXT_FIRST_SPIN : TextConfig._TEXT_NOTIFICATION);
 		_components._goWinWindow.transform.localScale = Vector3.zero;
 		setWinWindow(false);
 	}

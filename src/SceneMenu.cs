@@ -44,7 +44,7 @@ public class SceneMenu : Scene
         initscripts();
 
         _components._goQuitLabel.GetComponent<TextMeshPro>().font = _appController.SwapFontAsset(_components._goQuitLabel.GetComponent<TextMeshPro>().font);
-        _components._goQuitLabel.GetComponent<TextMeshPro>().text = _appController.GetConfigTexts().getString(4);
+        _components._goQuitLabel.GetComponent<TextMeshPro>().text = _appController.GetConfigTexts().getString(TextConfig._TEXT_REALLY_QUIT);
     }
 
     private void initVars()

@@ -39,7 +39,7 @@ public class SceneSelectLevel : Scene
         initscripts();
         SetDefault();
 
-		_fntLabel.text = _appController.GetConfigTexts().getString(47);
+		_fntLabel.text = _appController.GetConfigTexts().getString(TextConfig._TEXT_SELECT_LEVEL);
     }
 
     private void initVars()
