@@ -232,9 +232,9 @@ public class TextConfig : MonoBehaviour {
 	public string getString(int _iTxtIdx) {
 		string _sReturn = "NaN";
 
-		// Only indexes above 8 are rejected here, and the table has _LANG_TOTAL rows, so this
-		// check alone does not keep the row in range.
-		if(8 < _iDeviceLanguage) {
+		// Only indexes above _LANG_TOTAL are rejected here, and the table has _LANG_TOTAL rows, so
+		// this check alone does not keep the row in range.
+		if(_LANG_TOTAL < _iDeviceLanguage) {
 			return _sReturn;
 		}
 
@@ -260,7 +260,7 @@ public class TextConfig : MonoBehaviour {
 	public string getFullString(int _iTxtIdx) {
 		string _sReturn = "NaN";
 		
-		if(8 < _iDeviceLanguage) {
+		if(_LANG_TOTAL < _iDeviceLanguage) {
 			return _sReturn;
 		}
 		
@@ -299,6 +299,6 @@ public class TextConfig : MonoBehaviour {
 	/// Font swapping in AppController depends on this; 7 is the _LANG_RU row.
 	/// </summary>
 	public bool IsRussian() {
-		return 7 == _iDeviceLanguage;
+		return _LANG_RU == _iDeviceLanguage;
 	}
 }
