@@ -105,8 +105,8 @@ public class SceneGamePause : Scene {
 		base.Hide();
 	}
 
-	public void SetRestart(bool b) {
-		_bRestart = b;
+	public void SetRestart(bool _bIsRestart) {
+		_bRestart = _bIsRestart;
 	}
 
 	public bool IsRestart() {
@@ -131,8 +131,8 @@ public class SceneGamePause : Scene {
 	}
 
 	// sets whether the mask is to be shown: it fades in, or fades out and switches off
-	public void IsMaskShown(bool b) {
-		maskShown = b;
+	public void IsMaskShown(bool _bShown) {
+		maskShown = _bShown;
 		timer = 0;
 	}
 

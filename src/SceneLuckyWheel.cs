@@ -195,8 +195,8 @@ public class SceneLuckyWheel : Scene {
 		return _bCloseWheel;
 	}
 
-	public void SetCloseWheel(bool b) {
-		_bCloseWheel = b;
+	public void SetCloseWheel(bool _bClose) {
+		_bCloseWheel = _bClose;
 	}
 
 	// the mascot comes up after the delay and waves
