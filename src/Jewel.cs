@@ -601,7 +601,7 @@ public class Jewel : MonoBehaviour
             _gameController._iTotalMovingJewels--;
             // The bonus and protection are cleared before destroyJewel. A protected jewel would
             // return early there, and a downfall bonus would otherwise survive the respawn.
-            _iBonus = 0;
+            _iBonus = (int)Game.BonusModifier.normal;
             _bIsProtected = false;
             destroyJewel();
         }
@@ -653,7 +653,7 @@ public class Jewel : MonoBehaviour
 
             // Plain jewels get their colour sprite back, while bonus and extra sprites are left
             // alone.
-            if (_iBonus == 0 && _iExtra == 0)
+            if (_iBonus == (int)Game.BonusModifier.normal && _iExtra == (int)Game.ExtrasModifier.normal)
             {
                 setSprite(_confGame._sGameObjectName, _iType);
             }
@@ -663,7 +663,7 @@ public class Jewel : MonoBehaviour
         {
             playAnimation(_animations._Touchdown);
 
-            if (_iBonus == 0 && _iExtra == 0)
+            if (_iBonus == (int)Game.BonusModifier.normal && _iExtra == (int)Game.ExtrasModifier.normal)
             {
                 setSprite(_confGame._sGameObjectName, _iType);
             }
@@ -1497,7 +1497,7 @@ public class Jewel : MonoBehaviour
     {
         if (!_bLocalCall)
         {
-            if (_iExtra != 0)
+            if (_iExtra != (int)Game.ExtrasModifier.normal)
                 return;
         }
 
