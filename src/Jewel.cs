@@ -1101,8 +1101,6 @@ public class Jewel : MonoBehaviour
         }
 
         // Get first free fall
-        iY = _gameController.getLevelProp()._iTOTAL_ROWS - 1;
-
         for (int j = _confGame._iStartValue; j < _gameController.getLevelProp()._iTOTAL_COLS; j++)
         {
             // Each column is scanned from the second-highest row downward, looking one row above
