@@ -136,7 +136,7 @@ public class Fireball : MonoBehaviour {
 	private void	updateMove(){
 		// Elapsed time over journey time: with the default 0.7 s, 0.35 s in gives 0.5; the move
 		// ends only once this passes 1.
-		float _f_DisOver 	= ((Time.time - _fStartTime) / _fJourneyTime);
+		float _fFracJourney 	= ((Time.time - _fStartTime) / _fJourneyTime);
 		
 		_v3PosCenter = _v3PosStart + _v3PosEnd;
 		
@@ -150,11 +150,11 @@ public class Fireball : MonoBehaviour {
 		_v3SelCenter = _v3PosEnd - _v3PosCenter;
 		// Vector3.Slerp clamps the fraction at 1, so the ball rests on the end cell until the
 		// ending state takes over.
-		this.transform.localPosition = Vector3.Slerp(_v3RiseCenter, _v3SelCenter, _f_DisOver);
+		this.transform.localPosition = Vector3.Slerp(_v3RiseCenter, _v3SelCenter, _fFracJourney);
 		
 		this.transform.localPosition += _v3PosCenter;
 		
-		if (_f_DisOver > 1.0f) {
+		if (_fFracJourney > 1.0f) {
 			_psSparks.Stop();
 			playAnimation(_animations._hide);
 			

@@ -276,10 +276,10 @@ public class JewelExplosion : MonoBehaviour
 			// Animation over time is switched off so each particle shows a single fixed sheet
 			// frame. That frame is picked by _iType as a fraction of 7, for example _iType 3 gives
 			// startFrame 3/7 ≈ 0.43. Values of _iType at 7 or above give a fraction of 1 or more.
-			var a = _psStars.textureSheetAnimation;
-			a.frameOverTimeMultiplier = 0;
-			a.startFrameMultiplier = 0;
-			a.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
+			var _texSheetStars = _psStars.textureSheetAnimation;
+			_texSheetStars.frameOverTimeMultiplier = 0;
+			_texSheetStars.startFrameMultiplier = 0;
+			_texSheetStars.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
 			_psStars.Play();
 		}
 
@@ -291,10 +291,10 @@ public class JewelExplosion : MonoBehaviour
 
 		if (_eType == ExplosionType.around)
 		{
-			var a = _psExplosionClassic.textureSheetAnimation;
-			a.frameOverTimeMultiplier = 0;
-			a.startFrameMultiplier = 0;
-			a.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
+			var _texSheetClassic = _psExplosionClassic.textureSheetAnimation;
+			_texSheetClassic.frameOverTimeMultiplier = 0;
+			_texSheetClassic.startFrameMultiplier = 0;
+			_texSheetClassic.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
 
 			_psSparksAround.Play();
 			_psExplosionClassic.Play();
@@ -302,10 +302,10 @@ public class JewelExplosion : MonoBehaviour
 
 		else if (_eType == ExplosionType.doubleAround)
 		{
-			var a = _psExplosionClassic.textureSheetAnimation;
-			a.frameOverTimeMultiplier = 0;
-			a.startFrameMultiplier = 0;
-			a.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
+			var _texSheetClassic = _psExplosionClassic.textureSheetAnimation;
+			_texSheetClassic.frameOverTimeMultiplier = 0;
+			_texSheetClassic.startFrameMultiplier = 0;
+			_texSheetClassic.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
 
 			_psSparksAround.Play();
 			_psExplosionClassic.Play();
@@ -313,10 +313,10 @@ public class JewelExplosion : MonoBehaviour
 
 		else if (_eType == ExplosionType.vertical)
 		{
-			var a = _psExplosionVertical.textureSheetAnimation;
-			a.frameOverTimeMultiplier = 0;
-			a.startFrameMultiplier = 0;
-			a.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
+			var _texSheetVertical = _psExplosionVertical.textureSheetAnimation;
+			_texSheetVertical.frameOverTimeMultiplier = 0;
+			_texSheetVertical.startFrameMultiplier = 0;
+			_texSheetVertical.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
 
 			_psSparksVertical.Play();
 			_psExplosionVertical.Play();
@@ -327,10 +327,10 @@ public class JewelExplosion : MonoBehaviour
         }
         else if (_eType == ExplosionType.horizontal)
 		{
-			var a = _psExplosionHorizontal.textureSheetAnimation;
-			a.frameOverTimeMultiplier = 0;
-			a.startFrameMultiplier = 0;
-			a.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
+			var _texSheetHorizontal = _psExplosionHorizontal.textureSheetAnimation;
+			_texSheetHorizontal.frameOverTimeMultiplier = 0;
+			_texSheetHorizontal.startFrameMultiplier = 0;
+			_texSheetHorizontal.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
 
 			_psSparksHorizontal.Play();
 			_psExplosionHorizontal.Play();
@@ -342,16 +342,16 @@ public class JewelExplosion : MonoBehaviour
         else if(_eType == ExplosionType.cross_classic)
 		{
 			//vertical
-			var a = _psExplosionVertical.textureSheetAnimation;
-			a.frameOverTimeMultiplier = 0;
-			a.startFrameMultiplier = 0;
-			a.startFrame = new ParticleSystem.MinMaxCurve(_iType / 7f);
+			var _texSheetVertical = _psExplosionVertical.textureSheetAnimation;
+			_texSheetVertical.frameOverTimeMultiplier = 0;
+			_texSheetVertical.startFrameMultiplier = 0;
+			_texSheetVertical.startFrame = new ParticleSystem.MinMaxCurve(_iType / 7f);
 
 			//horiztonal
-			var b = _psExplosionHorizontal.textureSheetAnimation;
-			b.frameOverTimeMultiplier = 0;
-			b.startFrameMultiplier = 0;
-			b.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
+			var _texSheetHorizontal = _psExplosionHorizontal.textureSheetAnimation;
+			_texSheetHorizontal.frameOverTimeMultiplier = 0;
+			_texSheetHorizontal.startFrameMultiplier = 0;
+			_texSheetHorizontal.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
 
 			//now play
 			_psSparksVertical.Play();
@@ -362,16 +362,16 @@ public class JewelExplosion : MonoBehaviour
 		else if(_eType == ExplosionType.cross)
 		{
 			//vertical
-			var a = _psExplosionVertical.textureSheetAnimation;
-			a.frameOverTimeMultiplier = 0;
-			a.startFrameMultiplier = 0;
-			a.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
+			var _texSheetVertical = _psExplosionVertical.textureSheetAnimation;
+			_texSheetVertical.frameOverTimeMultiplier = 0;
+			_texSheetVertical.startFrameMultiplier = 0;
+			_texSheetVertical.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
 
 			//horiztonal
-			var b = _psExplosionHorizontal.textureSheetAnimation;
-			b.frameOverTimeMultiplier = 0;
-			b.startFrameMultiplier = 0;
-			b.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
+			var _texSheetHorizontal = _psExplosionHorizontal.textureSheetAnimation;
+			_texSheetHorizontal.frameOverTimeMultiplier = 0;
+			_texSheetHorizontal.startFrameMultiplier = 0;
+			_texSheetHorizontal.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
 
 			//now play
 			_psSparksVertical.Play();
@@ -542,20 +542,20 @@ public class JewelExplosion : MonoBehaviour
     /// </summary>
     public void MultiHorizontalExplosion(int _iType)
     {
-        var _texSheetHorizontalClassic = _psExplosionHorizontalMulti1.textureSheetAnimation;
-        _texSheetHorizontalClassic.frameOverTimeMultiplier = 0;
-        _texSheetHorizontalClassic.startFrameMultiplier = 0;
-        _texSheetHorizontalClassic.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
+        var _texSheetHorizontalMulti1 = _psExplosionHorizontalMulti1.textureSheetAnimation;
+        _texSheetHorizontalMulti1.frameOverTimeMultiplier = 0;
+        _texSheetHorizontalMulti1.startFrameMultiplier = 0;
+        _texSheetHorizontalMulti1.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
 
-        var _texSheetHorizontalVertical = _psExplosionHorizontalMulti2.textureSheetAnimation;
-        _texSheetHorizontalVertical.frameOverTimeMultiplier = 0;
-        _texSheetHorizontalVertical.startFrameMultiplier = 0;
-        _texSheetHorizontalVertical.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
+        var _texSheetHorizontalMulti2 = _psExplosionHorizontalMulti2.textureSheetAnimation;
+        _texSheetHorizontalMulti2.frameOverTimeMultiplier = 0;
+        _texSheetHorizontalMulti2.startFrameMultiplier = 0;
+        _texSheetHorizontalMulti2.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
 
-        var _texSheetHorizontalHorizontal = _psExplosionHorizontalMulti3.textureSheetAnimation;
-        _texSheetHorizontalHorizontal.frameOverTimeMultiplier = 0;
-        _texSheetHorizontalHorizontal.startFrameMultiplier = 0;
-        _texSheetHorizontalHorizontal.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
+        var _texSheetHorizontalMulti3 = _psExplosionHorizontalMulti3.textureSheetAnimation;
+        _texSheetHorizontalMulti3.frameOverTimeMultiplier = 0;
+        _texSheetHorizontalMulti3.startFrameMultiplier = 0;
+        _texSheetHorizontalMulti3.startFrame = new ParticleSystem.MinMaxCurve(_iType/7f);
 
         _psExplosionHorizontalMulti1.Play();
         _psExplosionHorizontalMulti2.Play();
@@ -566,20 +566,20 @@ public class JewelExplosion : MonoBehaviour
 
     public void MultiVerticalExplosion(int _iType)
     {
-        var _texSheetVerticalClassic = _psExplosionVerticalMulti1.textureSheetAnimation;
-        _texSheetVerticalClassic.frameOverTimeMultiplier = 0;
-        _texSheetVerticalClassic.startFrameMultiplier = 0;
-        _texSheetVerticalClassic.startFrame = new ParticleSystem.MinMaxCurve(_iType / 7f);
+        var _texSheetVerticalMulti1 = _psExplosionVerticalMulti1.textureSheetAnimation;
+        _texSheetVerticalMulti1.frameOverTimeMultiplier = 0;
+        _texSheetVerticalMulti1.startFrameMultiplier = 0;
+        _texSheetVerticalMulti1.startFrame = new ParticleSystem.MinMaxCurve(_iType / 7f);
 
-        var _texSheetVerticalVertical = _psExplosionVerticalMulti2.textureSheetAnimation;
-        _texSheetVerticalVertical.frameOverTimeMultiplier = 0;
-        _texSheetVerticalVertical.startFrameMultiplier = 0;
-        _texSheetVerticalVertical.startFrame = new ParticleSystem.MinMaxCurve(_iType / 7f);
+        var _texSheetVerticalMulti2 = _psExplosionVerticalMulti2.textureSheetAnimation;
+        _texSheetVerticalMulti2.frameOverTimeMultiplier = 0;
+        _texSheetVerticalMulti2.startFrameMultiplier = 0;
+        _texSheetVerticalMulti2.startFrame = new ParticleSystem.MinMaxCurve(_iType / 7f);
 
-        var _texSheetVerticalHorizontal = _psExplosionVerticalMulti3.textureSheetAnimation;
-        _texSheetVerticalHorizontal.frameOverTimeMultiplier = 0;
-        _texSheetVerticalHorizontal.startFrameMultiplier = 0;
-        _texSheetVerticalHorizontal.startFrame = new ParticleSystem.MinMaxCurve(_iType / 7f);
+        var _texSheetVerticalMulti3 = _psExplosionVerticalMulti3.textureSheetAnimation;
+        _texSheetVerticalMulti3.frameOverTimeMultiplier = 0;
+        _texSheetVerticalMulti3.startFrameMultiplier = 0;
+        _texSheetVerticalMulti3.startFrame = new ParticleSystem.MinMaxCurve(_iType / 7f);
 
         _psExplosionVerticalMulti1.Play();
         _psExplosionVerticalMulti2.Play();
