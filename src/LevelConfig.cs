@@ -742,8 +742,8 @@ public class LevelConfig : MonoBehaviour {
 		// Each layer's root is placed at the GameConfig origin and unit scale before Build, since
 		// the sprite positions above are already in board space.
 		_goGameWorldStatic.transform.position = new Vector3( 
-		                                                    	(float)_confGame._iStartValue, 
-		                                                        (float)_confGame._iStartValue, 
+		                                                    	_confGame._iStartValue, 
+		                                                        _confGame._iStartValue, 
 		                                                        _confGame._iDefNegIntVal );
 		
 		_goGameWorldStatic.transform.localScale = Vector3.one;
@@ -754,8 +754,8 @@ public class LevelConfig : MonoBehaviour {
 		
 		
 		_goGameWorldStatic2.transform.position = new Vector3( 
-		                                                    (float)_confGame._iStartValue, 
-		                                                    (float)_confGame._iStartValue, 
+		                                                    _confGame._iStartValue, 
+		                                                    _confGame._iStartValue, 
 		                                                    _confGame._iDefNegIntVal );
 		_goGameWorldStatic2.transform.localScale = Vector3.one;
 		
@@ -770,8 +770,8 @@ public class LevelConfig : MonoBehaviour {
 	private void buildStaticBlockBactch(){
 		
 		_goGameWorldBlocksStatic.transform.position = new Vector3(
-																		(float)_confGame._iStartValue,
-																		(float)_confGame._iStartValue,
+																		_confGame._iStartValue,
+																		_confGame._iStartValue,
 																		_confGame._iDefNegIntVal
 																	);
 		
@@ -788,8 +788,8 @@ public class LevelConfig : MonoBehaviour {
 	private void buildStaticJewelBactch(){
 		
 		_goGameWorldJewelStatic.transform.position = new Vector3( 
-		                                                    (float)_confGame._iStartValue, 
-		                                                    (float)_confGame._iStartValue, 
+		                                                    _confGame._iStartValue, 
+		                                                    _confGame._iStartValue, 
 		                                                    _confGame._iDefNegIntVal );
 		
 		_goGameWorldJewelStatic.transform.localScale = Vector3.one;

@@ -234,8 +234,8 @@ public class SceneGame : Scene
 		// The star markers are reset to x 0 and then pushed along a 6.7-unit bar by the ratio of
 		// each threshold to the maximum. For example, minimum 1000 of maximum 4000 puts star 1 at
 		// 1.675.
-		_components._goStar1.transform.Translate (6.7f * ((float)_configLevel._iScoreMinimum / (float)_configLevel._iScoreMaximum), 0,0);
-		_components._goStar2.transform.Translate (6.7f * ((float)_configLevel._iScoreMedium / (float)_configLevel._iScoreMaximum), 0,0);
+		_components._goStar1.transform.Translate (6.7f * ((float)_configLevel._iScoreMinimum / _configLevel._iScoreMaximum), 0,0);
+		_components._goStar2.transform.Translate (6.7f * ((float)_configLevel._iScoreMedium / _configLevel._iScoreMaximum), 0,0);
 
 		ShowGame();
 		isInited = true;
@@ -423,7 +423,7 @@ public class SceneGame : Scene
 		}
 		// The clip width is score over the three-star score, so 1500 of 3000 shows half the bar. A
 		// zero _iScoreMaximum would give a non-finite width.
-		_tk2dProgressSprite.ClipRect = new Rect(0f, 0f,((float)_iScore / (float)_configLevel._iScoreMaximum), 1f);
+		_tk2dProgressSprite.ClipRect = new Rect(0f, 0f,((float)_iScore / _configLevel._iScoreMaximum), 1f);
 	}
 
 	private void incScoreLocal(int _iValue)
@@ -772,7 +772,7 @@ public class SceneGame : Scene
 			_fntDownfallDfs.text = string.Empty + _configLevel._iDownfallCount;
 			// Integer division. A _iDownfalls of 0 throws here, and more objects than moves gives
 			// a step of 0, which then throws at the modulo below and in updateMoves.
-			_iStepsPerDownfall = (int) _iMoves / _iDownfalls;
+			_iStepsPerDownfall = _iMoves / _iDownfalls;
 
 			_animMoves = _components._goModeLblDownfallMoves.GetComponent<Animation>();
 			_animGoal = _components._goModeLblDownfallFalls.GetComponent<Animation>();

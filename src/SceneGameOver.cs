@@ -565,7 +565,7 @@ public class SceneGameOver : Scene
 
 			// Linear count-up over "duration" seconds; with a score of 1500 and a duration of 2,
 			// after 0.5 s the display shows (int)(1500 * 0.25) = 375.
-			_iScore = (int) Mathf.Lerp(0f, (float) _iTmpScore, _fPercent);
+			_iScore = (int) Mathf.Lerp(0f, _iTmpScore, _fPercent);
 
 			// Once the time runs out, the exact final score is forced, since the lerp plus
 			// truncation can fall short. Setting _iTmpScore to 0 ends counting, and the next frame
@@ -627,7 +627,7 @@ public class SceneGameOver : Scene
 			{
 				// Fill fraction as height; with a minimum of 1000 and a score of 250, the clip
 				// height is 0.25.
-				_tk2dSprStar1Clipped.ClipRect = new Rect(0, 0, 1, (float) _iScore / (float) _configLevel._iScoreMinimum);
+				_tk2dSprStar1Clipped.ClipRect = new Rect(0, 0, 1, (float) _iScore / _configLevel._iScoreMinimum);
 			}
 			else
 			{
@@ -645,7 +645,7 @@ public class SceneGameOver : Scene
 				{
 					// With a minimum of 1000, a medium of 2000 and a score of 1500, the clip
 					// height is (1500-1000)/(2000-1000) = 0.5.
-					_tk2dSprStar3Clipped.ClipRect = new Rect(0, 0, 1, (float) (_iScore - _configLevel._iScoreMinimum) / (float) (_configLevel._iScoreMedium - _configLevel._iScoreMinimum));
+					_tk2dSprStar3Clipped.ClipRect = new Rect(0, 0, 1, (float) (_iScore - _configLevel._iScoreMinimum) / (_configLevel._iScoreMedium - _configLevel._iScoreMinimum));
 				}
 				else
 				{
@@ -662,7 +662,7 @@ public class SceneGameOver : Scene
 			{
 				if (_iScore < _configLevel._iScoreMaximum)
 				{
-					_tk2dSprStar2Clipped.ClipRect = new Rect(0, 0, 1, (float) (_iScore - _configLevel._iScoreMedium) / (float) (_configLevel._iScoreMaximum - _configLevel._iScoreMedium));
+					_tk2dSprStar2Clipped.ClipRect = new Rect(0, 0, 1, (float) (_iScore - _configLevel._iScoreMedium) / (_configLevel._iScoreMaximum - _configLevel._iScoreMedium));
 				}
 				else
 				{
