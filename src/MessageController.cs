@@ -495,11 +495,11 @@ public class MessageController : MonoBehaviour {
 
 		// The text indices come from the config text table, and each message object takes its own
 		// entry.
-		_txtExcellent.text = _appController.GetConfigTexts().getString(39);
-		_txtNicelyDone.text = _appController.GetConfigTexts().getString(42);
-		_txtPerfect.text = _appController.GetConfigTexts().getString(44);
-		_txtNoMoreMoves.text = _appController.GetConfigTexts().getString(9);
-		_txtMagicMoment.text = _appController.GetConfigTexts().getString(45);
+		_txtExcellent.text = _appController.GetConfigTexts().getString(TextConfig._TEXT_EXCELLENT);
+		_txtNicelyDone.text = _appController.GetConfigTexts().getString(TextConfig._TEXT_NICELY_DONE);
+		_txtPerfect.text = _appController.GetConfigTexts().getString(TextConfig._TEXT_STUNNING);
+		_txtNoMoreMoves.text = _appController.GetConfigTexts().getString(TextConfig._TEXT_NO_MORE_MOVES);
+		_txtMagicMoment.text = _appController.GetConfigTexts().getString(TextConfig._TEXT_MAGIC_MOMENT);
 
 		_goExcellent.SetActive(false);
 		_goNicelyDone.SetActive(false);

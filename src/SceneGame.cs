@@ -767,7 +767,7 @@ public class SceneGame : Scene
 			_iDownfalls = _configLevel._iDownfallCount;
             // Swaps the caption font and sets text string 49 as its caption.
             _components._goModeLblDownfallMoves.transform.GetChild(0).GetComponent<TextMeshPro>().font = _appController.SwapFontAsset(_components._goModeLblDownfallMoves.transform.GetChild(0).GetComponent<TextMeshPro>().font);
-            _components._goModeLblDownfallMoves.transform.GetChild(0).GetComponent<TextMeshPro>().text = _appController.GetConfigTexts().getString(49);
+            _components._goModeLblDownfallMoves.transform.GetChild(0).GetComponent<TextMeshPro>().text = _appController.GetConfigTexts().getString(TextConfig._TEXT_MOVES);
             _fntDownfallMoves.text = string.Empty + _iMoves;
 			_fntDownfallDfs.text = string.Empty + _configLevel._iDownfallCount;
 			// Integer division. A _iDownfalls of 0 throws here, and more objects than moves gives
@@ -800,7 +800,7 @@ public class SceneGame : Scene
 			_iMoves = _configLevel._iMoves;
 			_iEscapers = _configLevel._iEscaperCount;
             _components._goModeLblEscapelMoves.transform.GetChild(0).GetComponent<TextMeshPro>().font = _appController.SwapFontAsset(_components._goModeLblEscapelMoves.transform.GetChild(0).GetComponent<TextMeshPro>().font);
-            _components._goModeLblEscapelMoves.transform.GetChild(0).GetComponent<TextMeshPro>().text = _appController.GetConfigTexts().getString(49);
+            _components._goModeLblEscapelMoves.transform.GetChild(0).GetComponent<TextMeshPro>().text = _appController.GetConfigTexts().getString(TextConfig._TEXT_MOVES);
             _fntEscapeEscprsMoves.text = string.Empty + _iMoves;
 			_fntEscapeEscprs.text = string.Empty + _configLevel._iEscaperCount;
 
@@ -819,7 +819,7 @@ public class SceneGame : Scene
 			_iMoves = _configLevel._iMoves;
 			_iBlocks = _configLevel._iBlocksCount;
             _components._goModeLblBlocksMoves.transform.GetChild(0).GetComponent<TextMeshPro>().font = _appController.SwapFontAsset(_components._goModeLblBlocksMoves.transform.GetChild(0).GetComponent<TextMeshPro>().font);
-            _components._goModeLblBlocksMoves.transform.GetChild(0).GetComponent<TextMeshPro>().text = _appController.GetConfigTexts().getString(49);
+            _components._goModeLblBlocksMoves.transform.GetChild(0).GetComponent<TextMeshPro>().text = _appController.GetConfigTexts().getString(TextConfig._TEXT_MOVES);
             _fntBlockMoves.text = string.Empty + _iMoves;
 			_fntBlockBlcks.text = string.Empty + _configLevel._iBlocksCount;
 			_animMoves = _components._goModeLblBlocksMoves.GetComponent<Animation>();
@@ -836,7 +836,7 @@ public class SceneGame : Scene
 			_eGameMode = eGameMode.moves;
             _iMoves = _configLevel._iMoves;
             _components._goModeLblMoves.transform.GetChild(0).GetComponent<TextMeshPro>().font = _appController.SwapFontAsset(_components._goModeLblMoves.transform.GetChild(0).GetComponent<TextMeshPro>().font);
-            _components._goModeLblMoves.transform.GetChild(0).GetComponent<TextMeshPro>().text = _appController.GetConfigTexts().getString(49);
+            _components._goModeLblMoves.transform.GetChild(0).GetComponent<TextMeshPro>().text = _appController.GetConfigTexts().getString(TextConfig._TEXT_MOVES);
             _fntMoves.text = string.Empty + _iMoves;
 			_animMoves = _components._goModeLblMoves.GetComponent<Animation>();
 		}

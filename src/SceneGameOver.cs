@@ -130,7 +130,7 @@ public class SceneGameOver : Scene
 
 		// Set after initComponents has assigned _txtRewardTopLabel; moving this line earlier would
 		// leave that field unassigned.
-		_txtRewardTopLabel.text = _appController.GetConfigTexts().getString(46);
+		_txtRewardTopLabel.text = _appController.GetConfigTexts().getString(TextConfig._TEXT_REWARD);
 	}
 
 	private void initVars()
@@ -279,15 +279,15 @@ public class SceneGameOver : Scene
 			}
 		}
 
-		_fntLevel.text = _appController.GetConfigTexts().getString(5) + " " + TmpData._iLevelId;
+		_fntLevel.text = _appController.GetConfigTexts().getString(TextConfig._TEXT_LEVEL) + " " + TmpData._iLevelId;
 		
 		if (IsWinLevel())
 		{
-			_fntTitle.text = _appController.GetConfigTexts().getString(12);
+			_fntTitle.text = _appController.GetConfigTexts().getString(TextConfig._TEXT_WIN);
 		}
 		else
 		{
-			_fntTitle.text = _appController.GetConfigTexts().getString(13);
+			_fntTitle.text = _appController.GetConfigTexts().getString(TextConfig._TEXT_LOSE);
 		}
 		
 		// A clip height of 0 hides every fill until the count-up raises it.
@@ -295,10 +295,10 @@ public class SceneGameOver : Scene
 		_tk2dSprStar2Clipped.ClipRect = new Rect(0, 0, 1, 0);
 		_tk2dSprStar3Clipped.ClipRect = new Rect(0, 0, 1, 0);
 		
-		_fntScoreLabel.text = _appController.GetConfigTexts().getString(7);
+		_fntScoreLabel.text = _appController.GetConfigTexts().getString(TextConfig._TEXT_SCORE);
 		_fntScore.text = _iScore.ToString();
 
-		_fntBestScoreLabel.text = _appController.GetConfigTexts().getString(15);
+		_fntBestScoreLabel.text = _appController.GetConfigTexts().getString(TextConfig._TEXT_BEST_SCORE);
 		_fntBestScore.text = _iScoreBest.ToString();
 
 		setButtonSprites();
@@ -531,7 +531,7 @@ public class SceneGameOver : Scene
 
 			if (_bPlayBest)
 			{
-				_fntBestScoreLabel.text = _appController.GetConfigTexts().getString(11);
+				_fntBestScoreLabel.text = _appController.GetConfigTexts().getString(TextConfig._TEXT_NEW_RECORD);
 				_fntBestScore.text 		= string.Empty;
 
 				_components._goFntBestScoreLabel.GetComponent<Animation>().Play();						
@@ -828,19 +828,19 @@ public class SceneGameOver : Scene
 		if(rnd <= 40)
 		{
 			PlayerPrefs.SetInt("bonusMove",PlayerPrefs.GetInt("bonusMove")+1);
-			_txtRewardDesc.text = "<#c087d6>" +_appController.GetConfigTexts().getString(33) + "</color> " + _appController.GetConfigTexts().getString(34);
+			_txtRewardDesc.text = "<#c087d6>" +_appController.GetConfigTexts().getString(TextConfig._TEXT_EXTRA_MOVE) + "</color> " + _appController.GetConfigTexts().getString(TextConfig._TEXT_EXTRA_MOVE_DESC);
 			_sprBooster.SetSprite("IMG_barbonus3");
 		}
 		else if(rnd <= 80)
 		{
 			PlayerPrefs.SetInt("bonusDestroy",PlayerPrefs.GetInt("bonusDestroy")+1);
-			_txtRewardDesc.text = "<#c087d6>"+_appController.GetConfigTexts().getString(35) + "</color> " + _appController.GetConfigTexts().getString(36);
+			_txtRewardDesc.text = "<#c087d6>"+_appController.GetConfigTexts().getString(TextConfig._TEXT_DESTROY) + "</color> " + _appController.GetConfigTexts().getString(TextConfig._TEXT_DESTROY_DESC);
 			_sprBooster.SetSprite("IMG_barbonus2");
 		}
 		else if(rnd <= 100)
 		{
 			PlayerPrefs.SetInt("bonusRandom",PlayerPrefs.GetInt("bonusRandom")+1);
-			_txtRewardDesc.text = "<#c087d6>"+_appController.GetConfigTexts().getString(37) + "</color> " + _appController.GetConfigTexts().getString(38);
+			_txtRewardDesc.text = "<#c087d6>"+_appController.GetConfigTexts().getString(TextConfig._TEXT_BUG_INVASION) + "</color> " + _appController.GetConfigTexts().getString(TextConfig._TEXT_BUG_INVASION_DESC);
 			_sprBooster.SetSprite("IMG_barbonus1");
 		}
 	}

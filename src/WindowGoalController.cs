@@ -42,20 +42,20 @@ public class WindowGoalController : MonoBehaviour {
 	/// </summary>
 	public void Show(ConfigManager _config, LevelConfig _level, bool restart, bool next) {
 		TextConfig _texts = _config._confText;
-		_fntTitle.text = _texts.getString(21);
-		_fntLevel.text = _texts.getString(5) + " " + TmpData._iLevelId;
-		_fntScore.text = _texts.getString(16) + " " + _level._iScoreMinimum + " " + _texts.getString(22);
-		_fntLimit.text = _level._iMoves + " " + _texts.getString(49);
+		_fntTitle.text = _texts.getString(TextConfig._TEXT_GOLAS);
+		_fntLevel.text = _texts.getString(TextConfig._TEXT_LEVEL) + " " + TmpData._iLevelId;
+		_fntScore.text = _texts.getString(TextConfig._TEXT_GET) + " " + _level._iScoreMinimum + " " + _texts.getString(TextConfig._TEXT_POINTS);
+		_fntLimit.text = _level._iMoves + " " + _texts.getString(TextConfig._TEXT_MOVES);
 		_fntGoal.text = string.Empty;
 
 		if (_level._bModeTime) {
 			_fntLimit.text = (_level._iSeconds / 60) + ":" + (_level._iSeconds % 60).ToString("00");
 		} else if (_level._bModeDownfall) {
-			_fntGoal.text = _texts.getString(18) + " " + _level._iDownfallCount + " " + _texts.getString(20);
+			_fntGoal.text = _texts.getString(TextConfig._TEXT_BRING) + " " + _level._iDownfallCount + " " + _texts.getString(TextConfig._TEXT_DOWNFALL);
 		} else if (_level._bModeEscape) {
-			_fntGoal.text = _texts.getString(23) + " " + _level._iEscaperCount + " " + _texts.getString(19);
+			_fntGoal.text = _texts.getString(TextConfig._TEXT_CATCH) + " " + _level._iEscaperCount + " " + _texts.getString(TextConfig._TEXT_ESCAPE);
 		} else if (_level._bModeBlocks) {
-			_fntGoal.text = _texts.getString(17) + " " + _level._iBlocksCount;
+			_fntGoal.text = _texts.getString(TextConfig._TEXT_BREAK) + " " + _level._iBlocksCount;
 		}
 		_goTxtGoal.SetActive(_fntGoal.text != string.Empty);
 

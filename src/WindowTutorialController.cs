@@ -26,17 +26,17 @@ public class WindowTutorialController : MonoBehaviour {
 	// the mode is picked in SceneGame's order: time, downfall, escape, blocks, else moves
 	public void Show(ConfigManager _config, LevelConfig _level) {
 		TextConfig _texts = _config._confText;
-		int _iRules = 24;
+		int _iRules = TextConfig._TEXT_RULES_MOVE;
 		if (_level._bModeTime) {
-			_iRules = 25;
+			_iRules = TextConfig._TEXT_RULES_TIME;
 		} else if (_level._bModeDownfall) {
-			_iRules = 27;
+			_iRules = TextConfig._TEXT_RULES_DOWNFALL;
 		} else if (_level._bModeEscape) {
-			_iRules = 28;
+			_iRules = TextConfig._TEXT_RULES_ESCAPE;
 		} else if (_level._bModeBlocks) {
-			_iRules = 26;
+			_iRules = TextConfig._TEXT_RULES_BLOCK;
 		}
-		_fntTitle.text = _texts.getString(29);
+		_fntTitle.text = _texts.getString(TextConfig._TEXT_RULES);
 		_fntRules.text = _texts.getString(_iRules);
 		gameObject.SetActive(true);
 	}
