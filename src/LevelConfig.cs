@@ -200,31 +200,31 @@ public class LevelConfig : MonoBehaviour {
 			// Remaps stored bonus codes to the game's bonus ids, e.g. 30 becomes 7 and 60 becomes
 			// 4; any other value is kept as it is.
 			if( _iGameJewelBonus[ i ] == 100 ){
-			 	_iGameJewelBonus[ i ]  = 10;
+			 	_iGameJewelBonus[ i ]  = (int)Game.BonusModifier.cage_bonus;
 				
 			}else if( _iGameJewelBonus[ i ] == 101 ){
-				 _iGameJewelBonus[ i ]  = 11;
+				 _iGameJewelBonus[ i ]  = (int)Game.BonusModifier.cage_two_level_bonus;
 				
 			}else if( _iGameJewelBonus[ i ] == 102 ){
-				 _iGameJewelBonus[ i ]  = 12;
+				 _iGameJewelBonus[ i ]  = (int)Game.BonusModifier.cage_three_level_bonus;
 				
 			}else if( _iGameJewelBonus[ i ] == 60 ){
-				 _iGameJewelBonus[ i ]  = 4;
+				 _iGameJewelBonus[ i ]  = (int)Game.BonusModifier.downfall_bonus;
 				
 			}else if( _iGameJewelBonus[ i ] == 10 ){
-				 _iGameJewelBonus[ i ]  = 1;
+				 _iGameJewelBonus[ i ]  = (int)Game.BonusModifier.cross_bomb_bonus;
 				
 			}else if( _iGameJewelBonus[ i ] == 20 ){
-				 _iGameJewelBonus[ i ]  = 2;
+				 _iGameJewelBonus[ i ]  = (int)Game.BonusModifier.horizontal_bomb_bonus;
 				
 			}else if( _iGameJewelBonus[ i ] == 30 ){
-				 _iGameJewelBonus[ i ]  = 7;
+				 _iGameJewelBonus[ i ]  = (int)Game.BonusModifier.vertical_bomb_bonus;
 				
 			}else if( _iGameJewelBonus[ i ] == 40 ){
-				 _iGameJewelBonus[ i ]  = 3;
+				 _iGameJewelBonus[ i ]  = (int)Game.BonusModifier.spectrum_cross_bomb_bonus;
 				
 			}else if( _iGameJewelBonus[ i ] == 50 ){
-				 _iGameJewelBonus[ i ]  = 5;
+				 _iGameJewelBonus[ i ]  = (int)Game.BonusModifier.fairy_bonus;
 				
 			}
 		}
@@ -235,13 +235,13 @@ public class LevelConfig : MonoBehaviour {
 			
 			// Extra codes 200 to 202 map to 1 to 3; other values pass through unchanged.
 			if( _iGameJewelExtra[ i ] == 200){
-				 _iGameJewelExtra[ i ]  = 1;
+				 _iGameJewelExtra[ i ]  = (int)Game.ExtrasModifier.one_extra_cage_level;
 				 
 			}else if( _iGameJewelExtra[ i ]  == 201){
-				 _iGameJewelExtra[ i ]  = 2;
+				 _iGameJewelExtra[ i ]  = (int)Game.ExtrasModifier.two_extras_cage_level;
 				
 			}else if( _iGameJewelExtra[ i ]  == 202){
-				 _iGameJewelExtra[ i ]  = 3;
+				 _iGameJewelExtra[ i ]  = (int)Game.ExtrasModifier.three_extras_cage_level;
 				
 			}
 				
@@ -700,17 +700,17 @@ public class LevelConfig : MonoBehaviour {
 		
 		// Piece type is a random value from 0 to 6, redrawn until it differs from the previous
 		// one.
-		_iType = UnityEngine.Random.Range(0, 7); 
+		_iType = UnityEngine.Random.Range(0, (int)Game.ColorsModifier.upper_limit_colors); 
 		 
 		while(_iType == _iLastJewelType ){  
-			_iType = UnityEngine.Random.Range(0, 7);
+			_iType = UnityEngine.Random.Range(0, (int)Game.ColorsModifier.upper_limit_colors);
 		}
 		
 		_iLastJewelType = _iType;
 		batchedSprite.spriteId = _tk2dSpriteCollection.GetSpriteIdByName( _confGame._sGameObjectName + _iType );
 			
 		//	NOT USED
-		if( _iBonus != 0 ){ 
+		if( _iBonus != (int)Game.BonusModifier.normal ){ 
 			
 		}
 		
