@@ -827,25 +827,25 @@ public class LevelConfig : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Fits the larger board dimension into x units: 6 normally, 5.6 when aspect is below 0.5 and
-	/// 5.3 at 0.45 or less. Example: 8 cols by 9 rows at aspect 0.56 gives 6/9, about 0.667.
+	/// Fits the larger board dimension into _fWorldSize units: 6 normally, 5.6 when aspect is below
+	/// 0.5 and 5.3 at 0.45 or less. Example: 8 cols by 9 rows at aspect 0.56 gives 6/9, about 0.667.
 	/// </summary>
 	public float getWorldScale(){ 
 		float _fWorldScale = 1.0f; 
-		float x = 6;
+		float _fWorldSize = 6;
 		if(Camera.main.aspect <= .45f ){
-			x = 5.3f;
+			_fWorldSize = 5.3f;
 		}else if(Camera.main.aspect < .5f){
-			x = 5.6f;
+			_fWorldSize = 5.6f;
 		}
 		
 		if( _iTOTAL_COLS > _iTOTAL_ROWS ){
 			
-			_fWorldScale = x/_iTOTAL_COLS; 
+			_fWorldScale = _fWorldSize/_iTOTAL_COLS; 
 		
 		}else{
 
-			_fWorldScale = x/_iTOTAL_ROWS; 
+			_fWorldScale = _fWorldSize/_iTOTAL_ROWS; 
 		}
 		
 		return _fWorldScale;
@@ -853,20 +853,20 @@ public class LevelConfig : MonoBehaviour {
 	
 	public float getEditorWorldScale( int _iCols, int _iRows  ){ 
 		float _fWorldScale = 1.0f; 
-		float x = 6;
+		float _fWorldSize = 6;
 		if(Camera.main.aspect <= .45f ){
-			x = 5.3f;
+			_fWorldSize = 5.3f;
 		}else if(Camera.main.aspect < .5f){
-			x = 5.6f;
+			_fWorldSize = 5.6f;
 		}
 		
 		if( _iCols > _iRows ){
 			
-			_fWorldScale = x/_iCols; 
+			_fWorldScale = _fWorldSize/_iCols; 
 		
 		}else{
 
-			_fWorldScale = x/_iRows; 
+			_fWorldScale = _fWorldSize/_iRows; 
 		}
 		
 		return _fWorldScale;
@@ -902,36 +902,36 @@ public class LevelConfig : MonoBehaviour {
 	
 	private void createScaledVector(){
 		
-		float v = getWorldScale();
+		float _fScale = getWorldScale();
 		
 		// Capped at 1 so small boards are never drawn larger than natural size.
-		if( v > 1 )  {  v= 1; }
+		if( _fScale > 1 )  {  _fScale= 1; }
 		
 		_v3ScaledVector =  new Vector3(
-			v,
-			v,
+			_fScale,
+			_fScale,
 			_confGame._iDefIntVal );
 	}
 	
 	private void createEditorScaledVector( int _iCols, int _iRows ){
 		
-		float v = getEditorWorldScale( _iCols, _iRows );
+		float _fScale = getEditorWorldScale( _iCols, _iRows );
 		
-		if( v > 1 )  {  v= 1; }
+		if( _fScale > 1 )  {  _fScale= 1; }
 		
 		_v3ScaledVector =  new Vector3(
-			v,
-			v,
+			_fScale,
+			_fScale,
 			_confGame._iDefIntVal );
 	}
 	
 	private void createQuickViewScaledVector( int _iCols, int _iRows ){
 		
-		float v =  getQuickViewWorldScale( _iCols, _iRows );
+		float _fScale =  getQuickViewWorldScale( _iCols, _iRows );
 		
 		_v3ScaledVector =  new Vector3(
-			v,
-			v,
+			_fScale,
+			_fScale,
 			_confGame._iDefIntVal );
 	}
 	

@@ -1106,9 +1106,9 @@ public class SceneGame : Scene
 			scoreBeforeHappy = getScore ();
 			_scrGame.playHappyMoment (_iMoves);
 			if (_components._goPauseBtn.transform.localScale.x > 0) {
-				ButtonFuncion _c = _components._goPauseBtn.GetComponent<ButtonFuncion> ();
-				_c.Init ();
-				_c.Hide ();
+				ButtonFuncion _scrBtnPause = _components._goPauseBtn.GetComponent<ButtonFuncion> ();
+				_scrBtnPause.Init ();
+				_scrBtnPause.Hide ();
 			}
 		} else if (_eState == GameState.win) {
 			if (!bGameOverProperties) {
