@@ -152,7 +152,6 @@ public class LevelConfig : MonoBehaviour {
 		 
 		
 		// gameWorld
-		int _iCount = 0;
 		// Terrain code per tile, checked in priority order: a block value of 2 or more wins
 		// (stored as value-1, e.g. 3 becomes 2), then a vir marker of 100 gives 4, then a negative
 		// world value gives 0, else -1 which isBlankTile treats as empty.
@@ -314,8 +313,6 @@ public class LevelConfig : MonoBehaviour {
 		_v3AllStaticObjectPosition = new Vector3[ _iTOTAL_COLS  + _confGame._iDefIntVal, _iTOTAL_ROWS  + _confGame._iDefIntVal ];
 		
 		_iLevelWorld = new int[ _iTOTAL_COLS,_iTOTAL_ROWS ];
-		
-		int totalFields = _iTOTAL_COLS * _iTOTAL_ROWS;
 		
 		createSimpleWorld();
 		initAllPositions();
@@ -564,8 +561,6 @@ public class LevelConfig : MonoBehaviour {
 		
 		tk2dBatchedSprite batchedSprite = new tk2dBatchedSprite(); 
 		
-		Vector3 v3Tmp =  _v3AllStaticObjectPosition[ _iX,_iY];
-		
 		batchedSprite.spriteCollection = _tk2dSpriteCollection;
 		
 		batchedSprite.spriteId = _tk2dSpriteCollection.GetSpriteIdByName( _confGame._sStaticGameObjName  );
@@ -598,8 +593,6 @@ public class LevelConfig : MonoBehaviour {
 		
 		
 		tk2dBatchedSprite batchedSprite = new tk2dBatchedSprite(); 
-		
-		Vector3 v3Tmp =  _v3AllStaticObjectPosition[ _iX,_iY];
 		
 		batchedSprite.spriteCollection = _tk2dSpriteCollection;
 		
@@ -640,8 +633,6 @@ public class LevelConfig : MonoBehaviour {
 		
 		
 		tk2dBatchedSprite batchedSprite = new tk2dBatchedSprite(); 
-		
-		Vector3 v3Tmp =  _v3AllStaticObjectPosition[ _iX,_iY];
 		
 		batchedSprite.spriteCollection = _tk2dSpriteCollection;
 		
@@ -691,8 +682,6 @@ public class LevelConfig : MonoBehaviour {
 		
 		
 		tk2dBatchedSprite batchedSprite = new tk2dBatchedSprite(); 
-		
-		Vector3 v3Tmp =  _v3AllStaticObjectPosition[ _iX,_iY];
 		
 		
 		

@@ -171,9 +171,7 @@ public class MessageController : MonoBehaviour {
 		reset();
 		_bIsActive	= true;
 
-		Hashtable hshTable = null;
-
-		hshTable = new Hashtable();
+		Hashtable hshTable = new Hashtable();
 		// The message spins in from either -180 or +180 degrees, picked at random with roughly
 		// equal odds.
 		if(UnityEngine.Random.Range(0,100)%2 == 0)
