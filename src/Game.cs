@@ -541,12 +541,12 @@ public class Game : MonoBehaviour
 
 	public void PlayShowAnim()
 	{
-		((Component)base.transform).GetComponent<global::UnityEngine.Animation>().Play("gameShow");
+		base.transform.GetComponent<Animation>().Play("gameShow");
 	}
 
 	public void PlayHideAnim()
 	{
-		((Component)base.transform).GetComponent<global::UnityEngine.Animation>().Play("gameHide");
+		base.transform.GetComponent<Animation>().Play("gameHide");
 	}
 
 	private void reserVar()
@@ -612,8 +612,8 @@ public class Game : MonoBehaviour
 
 	private void init()
 	{
-		((Component)base.transform).gameObject.SetActive(true);
-		this._animation = base.GetComponent<global::UnityEngine.Animation>();
+		base.transform.gameObject.SetActive(true);
+		this._animation = base.GetComponent<Animation>();
 		this._audioSource = base.GetComponent<AudioSource>();
 		this._audioSource.volume = 0.7f;
 		this._iActualGameState = 0;
@@ -643,21 +643,21 @@ public class Game : MonoBehaviour
 
 	private void initVar()
 	{
-		this._iWorld = new int[(int)this._confLevel._iTOTAL_COLS, (int)this._confLevel._iTOTAL_ROWS];
-		this._goGameObjs = new GameObject[(int)this._confLevel._iTOTAL_COLS, (int)this._confLevel._iTOTAL_ROWS];
-		this._goGameObjsExpl = new GameObject[(int)this._confLevel._iTOTAL_COLS, (int)this._confLevel._iTOTAL_ROWS];
-		this._goTileObjs = new GameObject[(int)this._confLevel._iTOTAL_COLS, (int)this._confLevel._iTOTAL_ROWS];
-		this._goGameObjsBlock = new GameObject[(int)this._confLevel._iTOTAL_COLS, (int)this._confLevel._iTOTAL_ROWS];
-		this._scrGameObj = new Jewel[(int)this._confLevel._iTOTAL_COLS, (int)this._confLevel._iTOTAL_ROWS];
-		this._scrGameObjExplosion = new JewelExplosion[(int)this._confLevel._iTOTAL_COLS, (int)this._confLevel._iTOTAL_ROWS];
-		this._scrGameTile = new Block[(int)this._confLevel._iTOTAL_COLS, (int)this._confLevel._iTOTAL_ROWS];
+		this._iWorld = new int[this._confLevel._iTOTAL_COLS, this._confLevel._iTOTAL_ROWS];
+		this._goGameObjs = new GameObject[this._confLevel._iTOTAL_COLS, this._confLevel._iTOTAL_ROWS];
+		this._goGameObjsExpl = new GameObject[this._confLevel._iTOTAL_COLS, this._confLevel._iTOTAL_ROWS];
+		this._goTileObjs = new GameObject[this._confLevel._iTOTAL_COLS, this._confLevel._iTOTAL_ROWS];
+		this._goGameObjsBlock = new GameObject[this._confLevel._iTOTAL_COLS, this._confLevel._iTOTAL_ROWS];
+		this._scrGameObj = new Jewel[this._confLevel._iTOTAL_COLS, this._confLevel._iTOTAL_ROWS];
+		this._scrGameObjExplosion = new JewelExplosion[this._confLevel._iTOTAL_COLS, this._confLevel._iTOTAL_ROWS];
+		this._scrGameTile = new Block[this._confLevel._iTOTAL_COLS, this._confLevel._iTOTAL_ROWS];
 		this._v3Scale = base.transform.localScale;
 		this._v3Position = base.transform.position;
 		// The first hint waits two seconds longer than later ones.
 		this._fTimeToShowHint = this._confGame._fHintDelay + 2f;
-		this._iBonusMove = (int)PlayerPrefs.GetInt("bonusMove", 0);
-		this._iBonusDestroy = (int)PlayerPrefs.GetInt("bonusDestroy", 0);
-		this._iBonusRandom = (int)PlayerPrefs.GetInt("bonusRandom", 0);
+		this._iBonusMove = PlayerPrefs.GetInt("bonusMove", 0);
+		this._iBonusDestroy = PlayerPrefs.GetInt("bonusDestroy", 0);
+		this._iBonusRandom = PlayerPrefs.GetInt("bonusRandom", 0);
 		this._scrSceneGame.movesCounter = 0;
 		this._scrSceneGame.scoreBeforeHappy = 0;
 		this._scrSceneGame.SetBonusTexts();
@@ -713,9 +713,9 @@ public class Game : MonoBehaviour
 		{
 			return;
 		}
-		for (int i = (int)(this._confLevel._iTOTAL_ROWS - 1); i >= 0; i--)
+		for (int i = this._confLevel._iTOTAL_ROWS - 1; i >= 0; i--)
 		{
-			for (int j = this._confGame._iStartValue; j < (int)this._confLevel._iTOTAL_COLS; j++)
+			for (int j = this._confGame._iStartValue; j < this._confLevel._iTOTAL_COLS; j++)
 			{
 				if (this._goGameObjs != null)
 				{
@@ -765,9 +765,9 @@ public class Game : MonoBehaviour
 	private void createActiveGameWorld()
 	{
 		int num = 0;
-		for (int i = (int)(this._confLevel._iTOTAL_ROWS - 1); i >= 0; i--)
+		for (int i = this._confLevel._iTOTAL_ROWS - 1; i >= 0; i--)
 		{
-			for (int j = this._confGame._iStartValue; j < (int)this._confLevel._iTOTAL_COLS; j++)
+			for (int j = this._confGame._iStartValue; j < this._confLevel._iTOTAL_COLS; j++)
 			{
 				this._iWorld[j, i] = this._confLevel._iGameWorld[num];
 				this.createJewelExplosion(j, i, this._iWorld[j, i], num);
@@ -788,9 +788,9 @@ public class Game : MonoBehaviour
 			}
 		}
 		num = 0;
-		for (int k = (int)(this._confLevel._iTOTAL_ROWS - 1); k >= 0; k--)
+		for (int k = this._confLevel._iTOTAL_ROWS - 1; k >= 0; k--)
 		{
-			for (int l = this._confGame._iStartValue; l < (int)this._confLevel._iTOTAL_COLS; l++)
+			for (int l = this._confGame._iStartValue; l < this._confLevel._iTOTAL_COLS; l++)
 			{
 				if (this._confLevel._iGameJewels[num] > this._confLevel._iTotalColors || this._confLevel._iGameJewels[num] == -1)
 				{
@@ -812,18 +812,18 @@ public class Game : MonoBehaviour
 	/// </summary>
 	private void restartActiveGameWorld()
 	{
-		for (int i = (int)(this._confLevel._iTOTAL_ROWS - 1); i >= 0; i--)
+		for (int i = this._confLevel._iTOTAL_ROWS - 1; i >= 0; i--)
 		{
-			for (int j = this._confGame._iStartValue; j < (int)this._confLevel._iTOTAL_COLS; j++)
+			for (int j = this._confGame._iStartValue; j < this._confLevel._iTOTAL_COLS; j++)
 			{
 				this._scrGameObj[j, i] = null;
 				this._scrGameTile[j, i] = null;
 			}
 		}
 		int num = this._confGame._iStartValue;
-		for (int k = (int)(this._confLevel._iTOTAL_ROWS - 1); k >= 0; k--)
+		for (int k = this._confLevel._iTOTAL_ROWS - 1; k >= 0; k--)
 		{
-			for (int l = this._confGame._iStartValue; l < (int)this._confLevel._iTOTAL_COLS; l++)
+			for (int l = this._confGame._iStartValue; l < this._confLevel._iTOTAL_COLS; l++)
 			{
 				if (this._confLevel._iGameJewels[num] <= this._confLevel._iTotalColors && this._confLevel._iGameJewels[num] != -1)
 				{
@@ -837,9 +837,9 @@ public class Game : MonoBehaviour
 			}
 		}
 		num = this._confGame._iStartValue;
-		for (int m = (int)(this._confLevel._iTOTAL_ROWS - 1); m >= 0; m--)
+		for (int m = this._confLevel._iTOTAL_ROWS - 1; m >= 0; m--)
 		{
-			for (int n = this._confGame._iStartValue; n < (int)this._confLevel._iTOTAL_COLS; n++)
+			for (int n = this._confGame._iStartValue; n < this._confLevel._iTOTAL_COLS; n++)
 			{
 				if (this._confLevel._iGameJewels[num] > this._confLevel._iTotalColors || this._confLevel._iGameJewels[num] == -1)
 				{
@@ -1128,7 +1128,7 @@ public class Game : MonoBehaviour
 
 	private void createDownfallArrow()
 	{
-		for (int i = this._confGame._iStartValue; i < (int)this._confLevel._iTOTAL_COLS; i++)
+		for (int i = this._confGame._iStartValue; i < this._confLevel._iTOTAL_COLS; i++)
 		{
 			if (this.isPossibleGamePosition(i, 0))
 			{
@@ -1200,22 +1200,22 @@ public class Game : MonoBehaviour
 				{
 					// Finger moving right makes first minus last negative, so a positive
 					// difference means a leftward swipe.
-					if (this._v2InputTouchFp.x - this._v2InputTouchLp.x > (float)this._iDistance)
+					if (this._v2InputTouchFp.x - this._v2InputTouchLp.x > this._iDistance)
 					{
 						this.swipeJewel(Game.Direction.left, this._scrTmpSelected._iX, this._scrTmpSelected._iY);
 						return;
 					}
-					if (this._v2InputTouchFp.x - this._v2InputTouchLp.x < (float)(-(float)this._iDistance))
+					if (this._v2InputTouchFp.x - this._v2InputTouchLp.x < -this._iDistance)
 					{
 						this.swipeJewel(Game.Direction.right, this._scrTmpSelected._iX, this._scrTmpSelected._iY);
 						return;
 					}
-					if (this._v2InputTouchFp.y - this._v2InputTouchLp.y < (float)(-(float)this._iDistance))
+					if (this._v2InputTouchFp.y - this._v2InputTouchLp.y < -this._iDistance)
 					{
 						this.swipeJewel(Game.Direction.down, this._scrTmpSelected._iX, this._scrTmpSelected._iY);
 						return;
 					}
-					if (this._v2InputTouchFp.y - this._v2InputTouchLp.y > (float)this._iDistance)
+					if (this._v2InputTouchFp.y - this._v2InputTouchLp.y > this._iDistance)
 					{
 						this.swipeJewel(Game.Direction.up, this._scrTmpSelected._iX, this._scrTmpSelected._iY);
 						return;
@@ -1294,12 +1294,12 @@ public class Game : MonoBehaviour
 				}
 				if (Mathf.Abs(num) > Mathf.Abs(num2))
 				{
-					if (num > (float)this._iDistance)
+					if (num > this._iDistance)
 					{
 						this.swipeJewel(Game.Direction.right, this._scrTmpSelected._iX, this._scrTmpSelected._iY);
 						return;
 					}
-					if (num < (float)(-(float)this._iDistance))
+					if (num < -this._iDistance)
 					{
 						this.swipeJewel(Game.Direction.left, this._scrTmpSelected._iX, this._scrTmpSelected._iY);
 						return;
@@ -1309,12 +1309,12 @@ public class Game : MonoBehaviour
 				{
 					// Screen y grows upward but board rows grow downward here, so a positive mouse
 					// y delta swipes down.
-					if (num2 > (float)this._iDistance)
+					if (num2 > this._iDistance)
 					{
 						this.swipeJewel(Game.Direction.down, this._scrTmpSelected._iX, this._scrTmpSelected._iY);
 						return;
 					}
-					if (num2 < (float)(-(float)this._iDistance))
+					if (num2 < -this._iDistance)
 					{
 						this.swipeJewel(Game.Direction.up, this._scrTmpSelected._iX, this._scrTmpSelected._iY);
 						return;
@@ -1337,7 +1337,7 @@ public class Game : MonoBehaviour
 		{
 			return null;
 		}
-		GameObject gameObject = ((Component)raycastHit.collider).gameObject;
+		GameObject gameObject = raycastHit.collider.gameObject;
 		if (gameObject == null)
 		{
 			return null;
@@ -1678,9 +1678,9 @@ public class Game : MonoBehaviour
 		ArrayList arrayList2 = new ArrayList();
 		this._alBombTest.Clear();
 		arrayList2.Clear();
-		for (int i = this._confGame._iStartValue; i < (int)this._confLevel._iTOTAL_COLS; i++)
+		for (int i = this._confGame._iStartValue; i < this._confLevel._iTOTAL_COLS; i++)
 		{
-			for (int j = (int)(this._confLevel._iTOTAL_ROWS - 1); j >= this._confGame._iStartValue; j--)
+			for (int j = this._confLevel._iTOTAL_ROWS - 1; j >= this._confGame._iStartValue; j--)
 			{
 				if (!(this._scrGameObj[i, j] == null))
 				{
@@ -2949,9 +2949,9 @@ public class Game : MonoBehaviour
 		}
 		// Starts at TOTAL_ROWS/TOTAL_COLS, one past the last index; the bounds checks skip that
 		// first step.
-		for (int i = (int)this._confLevel._iTOTAL_ROWS; i >= this._confGame._iStartValue; i--)
+		for (int i = this._confLevel._iTOTAL_ROWS; i >= this._confGame._iStartValue; i--)
 		{
-			for (int j = (int)this._confLevel._iTOTAL_COLS; j >= this._confGame._iStartValue; j--)
+			for (int j = this._confLevel._iTOTAL_COLS; j >= this._confGame._iStartValue; j--)
 			{
 				if (this.isPossiblePosX(j))
 				{
@@ -3042,7 +3042,7 @@ public class Game : MonoBehaviour
 	{
 		this._scrMessageController.PlayMessage(MessageController.M_HAPPY_MOMENT);
 		this._iActualGameState = 3;
-		float num = 0.7f - 0.04f * (float)(_iMoves - 1);
+		float num = 0.7f - 0.04f * (_iMoves - 1);
 		if (num < 0.2f)
 		{
 			num = 0.2f;
@@ -3763,9 +3763,9 @@ public class Game : MonoBehaviour
 		this._iTotalJewelBlocked = 0;
 		// Scan runs top row down so blocked state can spread downward in a single pass; starting
 		// one past the edge is harmless due to the bounds checks.
-		for (int i = (int)this._confLevel._iTOTAL_ROWS; i >= this._confGame._iStartValue; i--)
+		for (int i = this._confLevel._iTOTAL_ROWS; i >= this._confGame._iStartValue; i--)
 		{
-			for (int j = (int)this._confLevel._iTOTAL_COLS; j >= this._confGame._iStartValue; j--)
+			for (int j = this._confLevel._iTOTAL_COLS; j >= this._confGame._iStartValue; j--)
 			{
 				if (this.isPossiblePosX(j) && this.isPossiblePosY(i) && this.getAllJewels()[j, i] != null)
 				{
@@ -3990,9 +3990,9 @@ public class Game : MonoBehaviour
 					}
 					_bActiveBonus = false;
 					destroyAnim = true;
-					for (int i = (int)this._confLevel._iTOTAL_ROWS - 1; i >= 0; i--)
+					for (int i = this._confLevel._iTOTAL_ROWS - 1; i >= 0; i--)
 					{
-						for (int j = this._confGame._iStartValue; j < (int)this._confLevel._iTOTAL_COLS; j++)
+						for (int j = this._confGame._iStartValue; j < this._confLevel._iTOTAL_COLS; j++)
 						{
 							if (this._scrGameObj[j, i] != null)
 							{
@@ -4016,9 +4016,9 @@ public class Game : MonoBehaviour
 			_scrGameObj[_iX, _iY].GetComponent<Animation>().IsPlaying("destroyBooster")
 			|| _scrGameObj[_iX, _iY].GetComponent<Animation>().IsPlaying("destroyBooster2"));
 
-		for (int i = (int)this._confLevel._iTOTAL_ROWS - 1; i >= 0; i--)
+		for (int i = this._confLevel._iTOTAL_ROWS - 1; i >= 0; i--)
 		{
-			for (int j = this._confGame._iStartValue; j < (int)this._confLevel._iTOTAL_COLS; j++)
+			for (int j = this._confGame._iStartValue; j < this._confLevel._iTOTAL_COLS; j++)
 			{
 				if (this._scrGameObj[j, i] != null)
 				{
