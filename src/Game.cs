@@ -301,11 +301,11 @@ public class Game : MonoBehaviour
 		{
 			switch (this._iActualGameState)
 			{
-			case 0:
+			case Game._STATE_INIT:
 			{
 				break;
 			}
-			case 1:
+			case Game._STATE_PLAY:
 			{
 				// Input and game-over checks run only on frames where the board is fully settled.
 				if (!this.updateGameplay())
@@ -316,12 +316,12 @@ public class Game : MonoBehaviour
 				this.isGameOver();
 				break;
 			}
-			case 3:
+			case Game._STATE_HAPPY:
 			{
 				this.updateHappyMoment();
 				break;
 			}
-			case 4:
+			case Game._STATE_WIN:
 			{
 				break;
 			}
@@ -522,7 +522,7 @@ public class Game : MonoBehaviour
 
 	public void restart()
 	{
-		this._iActualGameState = 0;
+		this._iActualGameState = Game._STATE_INIT;
 		this.reserVar();
 		// Boosters are read again: stock won on the result screen since the level was built would
 		// otherwise be lost at the next use.
@@ -536,7 +536,7 @@ public class Game : MonoBehaviour
 	public void show()
 	{
 		this.playGame();
-		this._iActualGameState = 1;
+		this._iActualGameState = Game._STATE_PLAY;
 	}
 
 	public void PlayShowAnim()
@@ -616,7 +616,7 @@ public class Game : MonoBehaviour
 		this._animation = base.GetComponent<Animation>();
 		this._audioSource = base.GetComponent<AudioSource>();
 		this._audioSource.volume = 0.7f;
-		this._iActualGameState = 0;
+		this._iActualGameState = Game._STATE_INIT;
 		this.initConfig();
 		this.initGameObjects();
 		this.initSctripts();
@@ -2178,7 +2178,7 @@ public class Game : MonoBehaviour
 	{
 		if (!this._scrReshuffleController.isProgress())
 		{
-			if (this._iActualGameState != 3)
+			if (this._iActualGameState != Game._STATE_HAPPY)
 			{
 				this._scrMessageController.PlayMessage(MessageController.M_NO_MORE_MOVES);
 				this._scrReshuffleController.PlayReshuffle();
@@ -2939,7 +2939,7 @@ public class Game : MonoBehaviour
 	private void checkRiseEscaper()
 	{
 		this.isGameOver();
-		if (this._iActualGameState == 3)
+		if (this._iActualGameState == Game._STATE_HAPPY)
 		{
 			return;
 		}
@@ -3041,7 +3041,7 @@ public class Game : MonoBehaviour
 	public void playHappyMoment(int _iMoves)
 	{
 		this._scrMessageController.PlayMessage(MessageController.M_HAPPY_MOMENT);
-		this._iActualGameState = 3;
+		this._iActualGameState = Game._STATE_HAPPY;
 		float num = 0.7f - 0.04f * (_iMoves - 1);
 		if (num < 0.2f)
 		{
@@ -3502,7 +3502,7 @@ public class Game : MonoBehaviour
 
 	public bool isEnableHappyMoment()
 	{
-		return this._iActualGameState == 3;
+		return this._iActualGameState == Game._STATE_HAPPY;
 	}
 
 	/// <summary>
