@@ -908,7 +908,7 @@ public class Game : MonoBehaviour
 			}
 		}
 		this._iTotalActiveJewels++;
-		this._scrGameObj[_iX, _iY].activateJewel(_iX, _iY, num2, 0, this._confGame._iStartValue);
+		this._scrGameObj[_iX, _iY].activateJewel(_iX, _iY, num2, (int)Game.BonusModifier.normal, this._confGame._iStartValue);
 		if (_iBonus > this._confGame._iStartValue)
 		{
 			this.setJewelBonus(_iX, _iY, _iBonus);
@@ -946,7 +946,7 @@ public class Game : MonoBehaviour
 		}
 		this._iTotalActiveJewels++;
 		this._scrGameObj[_iX, _iY].reset();
-		this._scrGameObj[_iX, _iY].activateJewel(_iX, _iY, num2, 0, this._confGame._iStartValue);
+		this._scrGameObj[_iX, _iY].activateJewel(_iX, _iY, num2, (int)Game.BonusModifier.normal, this._confGame._iStartValue);
 		if (_iBonus > this._confGame._iStartValue)
 		{
 			this.setJewelBonus(_iX, _iY, _iBonus);
@@ -993,7 +993,7 @@ public class Game : MonoBehaviour
 			}
 		}
 		this._scrGameObj[_iX, _iY].reset();
-		this._scrGameObj[_iX, _iY].activateJewel(_iX, _iY, num2, 0, this._confGame._iStartValue);
+		this._scrGameObj[_iX, _iY].activateJewel(_iX, _iY, num2, (int)Game.BonusModifier.normal, this._confGame._iStartValue);
 		if (_iBonus > this._confGame._iStartValue)
 		{
 			this.setJewelBonus(_iX, _iY, _iBonus);
@@ -1009,35 +1009,35 @@ public class Game : MonoBehaviour
 	{
 		switch (_iBonus)
 		{
-		case 0:
+		case (int)Game.BonusModifier.normal:
 			return;
-		case 1:
-			this._scrGameObj[_iX, _iY].setClassicBomb(1, false);
+		case (int)Game.BonusModifier.cross_bomb_bonus:
+			this._scrGameObj[_iX, _iY].setClassicBomb((int)Game.BonusModifier.cross_bomb_bonus, false);
 			return;
-		case 7:
-			this._scrGameObj[_iX, _iY].setVerticalBomb(7, false);
+		case (int)Game.BonusModifier.vertical_bomb_bonus:
+			this._scrGameObj[_iX, _iY].setVerticalBomb((int)Game.BonusModifier.vertical_bomb_bonus, false);
 			return;
-		case 2:
-			this._scrGameObj[_iX, _iY].setHorizontalBomb(2, false);
+		case (int)Game.BonusModifier.horizontal_bomb_bonus:
+			this._scrGameObj[_iX, _iY].setHorizontalBomb((int)Game.BonusModifier.horizontal_bomb_bonus, false);
 			return;
-		case 3:
-			this._scrGameObj[_iX, _iY].setSpectrumBomb(3);
+		case (int)Game.BonusModifier.spectrum_cross_bomb_bonus:
+			this._scrGameObj[_iX, _iY].setSpectrumBomb((int)Game.BonusModifier.spectrum_cross_bomb_bonus);
 			return;
-		case 5:
-			this._scrGameObj[_iX, _iY].setEscapeObject(5);
+		case (int)Game.BonusModifier.fairy_bonus:
+			this._scrGameObj[_iX, _iY].setEscapeObject((int)Game.BonusModifier.fairy_bonus);
 			return;
-		case 4:
-			this._scrGameObj[_iX, _iY].setDownfallObject(4, false);
+		case (int)Game.BonusModifier.downfall_bonus:
+			this._scrGameObj[_iX, _iY].setDownfallObject((int)Game.BonusModifier.downfall_bonus, false);
 			this._scrSceneGame.setDownfallProperty();
 			return;
-		case 10:
-			this._scrGameObj[_iX, _iY].SetBoxObject(10, false);
+		case (int)Game.BonusModifier.cage_bonus:
+			this._scrGameObj[_iX, _iY].SetBoxObject((int)Game.BonusModifier.cage_bonus, false);
 			return;
-		case 11:
-			this._scrGameObj[_iX, _iY].SetBoxObject(11, false);
+		case (int)Game.BonusModifier.cage_two_level_bonus:
+			this._scrGameObj[_iX, _iY].SetBoxObject((int)Game.BonusModifier.cage_two_level_bonus, false);
 			return;
-		case 12:
-			this._scrGameObj[_iX, _iY].SetBoxObject(12, false);
+		case (int)Game.BonusModifier.cage_three_level_bonus:
+			this._scrGameObj[_iX, _iY].SetBoxObject((int)Game.BonusModifier.cage_three_level_bonus, false);
 			return;
 		default:
 			return;
@@ -1048,16 +1048,16 @@ public class Game : MonoBehaviour
 	{
 		switch (_iExtra)
 		{
-		case 0:
+		case (int)Game.ExtrasModifier.normal:
 			return;
-		case 1:
-			this._scrGameObj[_iX, _iY].SetRopeObject(1, false);
+		case (int)Game.ExtrasModifier.one_extra_cage_level:
+			this._scrGameObj[_iX, _iY].SetRopeObject((int)Game.ExtrasModifier.one_extra_cage_level, false);
 			return;
-		case 2:
-			this._scrGameObj[_iX, _iY].SetRopeObject(2, false);
+		case (int)Game.ExtrasModifier.two_extras_cage_level:
+			this._scrGameObj[_iX, _iY].SetRopeObject((int)Game.ExtrasModifier.two_extras_cage_level, false);
 			return;
-		case 3:
-			this._scrGameObj[_iX, _iY].SetRopeObject(3, false);
+		case (int)Game.ExtrasModifier.three_extras_cage_level:
+			this._scrGameObj[_iX, _iY].SetRopeObject((int)Game.ExtrasModifier.three_extras_cage_level, false);
 			return;
 		default:
 			return;
@@ -1429,15 +1429,15 @@ public class Game : MonoBehaviour
 		{
 			return false;
 		}
-		if ((this._scrTmpSelected._iBonus == 10) || (this._scrGameObj[_iX, _iY]._iBonus == 10)
-			|| (this._scrTmpSelected._iBonus == 11) || (this._scrGameObj[_iX, _iY]._iBonus == 11)
-			|| (this._scrTmpSelected._iBonus == 12) || (this._scrGameObj[_iX, _iY]._iBonus == 12))
+		if ((this._scrTmpSelected._iBonus == (int)Game.BonusModifier.cage_bonus) || (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cage_bonus)
+			|| (this._scrTmpSelected._iBonus == (int)Game.BonusModifier.cage_two_level_bonus) || (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cage_two_level_bonus)
+			|| (this._scrTmpSelected._iBonus == (int)Game.BonusModifier.cage_three_level_bonus) || (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cage_three_level_bonus))
 		{
 			return false;
 		}
-		if (this._scrTmpSelected._iExtra == 1 || (this._scrGameObj[_iX, _iY]._iExtra == 1)
-			|| (this._scrTmpSelected._iExtra == 2) || (this._scrGameObj[_iX, _iY]._iExtra == 2)
-			|| (this._scrTmpSelected._iExtra == 3) || (this._scrGameObj[_iX, _iY]._iExtra == 3))
+		if (this._scrTmpSelected._iExtra == (int)Game.ExtrasModifier.one_extra_cage_level || (this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.one_extra_cage_level)
+			|| (this._scrTmpSelected._iExtra == (int)Game.ExtrasModifier.two_extras_cage_level) || (this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.two_extras_cage_level)
+			|| (this._scrTmpSelected._iExtra == (int)Game.ExtrasModifier.three_extras_cage_level) || (this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.three_extras_cage_level))
 		{
 			return false;
 		}
@@ -1605,49 +1605,49 @@ public class Game : MonoBehaviour
 	private void comboBomb(Jewel _tmpJewel, int _iBonus)
 	{
 		this._bGlobalProtection = true;
-		if (_tmpJewel._iBonus == 1)
+		if (_tmpJewel._iBonus == (int)Game.BonusModifier.cross_bomb_bonus)
 		{
 			this.transformBombClassicExplosion(_tmpJewel._iX, _tmpJewel._iY, _iBonus, true);
 		}
-		else if (_tmpJewel._iBonus == 7)
+		else if (_tmpJewel._iBonus == (int)Game.BonusModifier.vertical_bomb_bonus)
 		{
 			this.transformBombVerticalExplosion(_tmpJewel._iX, _tmpJewel._iY, _iBonus, true);
 		}
-		else if (_tmpJewel._iBonus == 2)
+		else if (_tmpJewel._iBonus == (int)Game.BonusModifier.horizontal_bomb_bonus)
 		{
 			this.transformBombHorizontalExplosion(_tmpJewel._iX, _tmpJewel._iY, _iBonus, true);
 		}
-		else if (_tmpJewel._iBonus == 5)
+		else if (_tmpJewel._iBonus == (int)Game.BonusModifier.fairy_bonus)
 		{
 			this._scrSceneGame.incScore(this._scoreSystem._iScoreEscape);
 			this._scrSceneGame.updateEscapeCount(this._confGame._iDefIntVal);
 			this._scrGameObjExplosion[_tmpJewel._iX, _tmpJewel._iY].playExplosion(JewelExplosion.ExplosionType.classic, this._scrGameObj[_tmpJewel._iX, _tmpJewel._iY]._iType, true, this._scoreSystem._iScoreEscape, _tmpJewel._iX % 2 == 0, true);
-			if (_iBonus == 1)
+			if (_iBonus == (int)Game.BonusModifier.cross_bomb_bonus)
 			{
-				_tmpJewel._iBonus = 0;
-				_tmpJewel.setBombByBonus(1, false);
+				_tmpJewel._iBonus = (int)Game.BonusModifier.normal;
+				_tmpJewel.setBombByBonus((int)Game.BonusModifier.cross_bomb_bonus, false);
 			}
-			else if (_iBonus == 7)
+			else if (_iBonus == (int)Game.BonusModifier.vertical_bomb_bonus)
 			{
-				_tmpJewel._iBonus = 0;
-				_tmpJewel.setBombByBonus(7, false);
+				_tmpJewel._iBonus = (int)Game.BonusModifier.normal;
+				_tmpJewel.setBombByBonus((int)Game.BonusModifier.vertical_bomb_bonus, false);
 			}
-			else if (_iBonus == 2)
+			else if (_iBonus == (int)Game.BonusModifier.horizontal_bomb_bonus)
 			{
-				_tmpJewel._iBonus = 0;
-				_tmpJewel.setBombByBonus(2, false);
+				_tmpJewel._iBonus = (int)Game.BonusModifier.normal;
+				_tmpJewel.setBombByBonus((int)Game.BonusModifier.horizontal_bomb_bonus, false);
 			}
-			else if (_iBonus == 3)
+			else if (_iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus)
 			{
-				_tmpJewel._iBonus = 0;
-				_tmpJewel.setBombByBonus(3, false);
+				_tmpJewel._iBonus = (int)Game.BonusModifier.normal;
+				_tmpJewel.setBombByBonus((int)Game.BonusModifier.spectrum_cross_bomb_bonus, false);
 			}
 			_tmpJewel._bIsProtected = true;
 			// The escaper path returns early, so it skips the block-mode tile damage and
 			// checkAroundBox that other bonuses get below.
 			return;
 		}
-		else if (_tmpJewel._iBonus != 3)
+		else if (_tmpJewel._iBonus != (int)Game.BonusModifier.spectrum_cross_bomb_bonus)
 		{
 			_tmpJewel.setBombByBonus(_iBonus, false);
 		}
@@ -1867,10 +1867,10 @@ public class Game : MonoBehaviour
 		{
 			return false;
 		}
-		if ((_jSelected._iBonus == 3) && (_jSwaped._iBonus == 3))
+		if ((_jSelected._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus) && (_jSwaped._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus))
 		{
-			_jSelected._iBonus = 0;
-			_jSwaped._iBonus = 0;
+			_jSelected._iBonus = (int)Game.BonusModifier.normal;
+			_jSwaped._iBonus = (int)Game.BonusModifier.normal;
 			bombDoubleSpectrum(_jSelected._iX, _jSelected._iY);
 			if (this._bBonusMove)
 			{
@@ -1892,15 +1892,15 @@ public class Game : MonoBehaviour
 			this._scrTmpSwapped = null;
 			return false;
 		}
-		if ((_jSelected._iBonus == 3) || (_jSwaped._iBonus == 3))
+		if ((_jSelected._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus) || (_jSwaped._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus))
 		{
-			if (_jSelected._iBonus == 3)
+			if (_jSelected._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus)
 			{
 				// A spectrum swapped with a downfall piece (bonus 4) does not fire; it falls
 				// through to the ordinary match test.
-				if (_jSwaped._iBonus != 4)
+				if (_jSwaped._iBonus != (int)Game.BonusModifier.downfall_bonus)
 				{
-					_jSelected._iBonus = 0;
+					_jSelected._iBonus = (int)Game.BonusModifier.normal;
 					bombSpectrumExplosion(_jSelected._iX, _jSelected._iY, _jSwaped._iType, _jSwaped._iBonus);
 					if (this._bBonusMove)
 					{
@@ -1923,9 +1923,9 @@ public class Game : MonoBehaviour
 					return false;
 				}
 			}
-			else if ((_jSwaped._iBonus == 3) && (_jSelected._iBonus != 4))
+			else if ((_jSwaped._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus) && (_jSelected._iBonus != (int)Game.BonusModifier.downfall_bonus))
 			{
-				_jSwaped._iBonus = 0;
+				_jSwaped._iBonus = (int)Game.BonusModifier.normal;
 				this.bombSpectrumExplosion(_jSwaped._iX, _jSwaped._iY, _jSelected._iType, _jSelected._iBonus);
 				if (this._bBonusMove)
 				{
@@ -1948,7 +1948,7 @@ public class Game : MonoBehaviour
 				return false;
 			}
 		}
-		if (((_jSelected._iBonus != 0) && (_jSwaped._iBonus != 0)) && ((_jSelected._iBonus != 4) && (_jSwaped._iBonus != 4)) && this.prepareBonusCombination(_jSelected, _jSwaped))
+		if (((_jSelected._iBonus != (int)Game.BonusModifier.normal) && (_jSwaped._iBonus != (int)Game.BonusModifier.normal)) && ((_jSelected._iBonus != (int)Game.BonusModifier.downfall_bonus) && (_jSwaped._iBonus != (int)Game.BonusModifier.downfall_bonus)) && this.prepareBonusCombination(_jSelected, _jSwaped))
 		{
 			if (this._bBonusMove)
 			{
@@ -2071,35 +2071,35 @@ public class Game : MonoBehaviour
 	/// </summary>
 	private bool prepareBonusCombination(Jewel _jSelected, Jewel _jSwaped)
 	{
-		if (_jSelected._iBonus == 1 && _jSwaped._iBonus == 1)
+		if (_jSelected._iBonus == (int)Game.BonusModifier.cross_bomb_bonus && _jSwaped._iBonus == (int)Game.BonusModifier.cross_bomb_bonus)
 		{
 			this.bombCombClassic2x(_jSelected._iX, _jSelected._iY, _jSwaped._iX, _jSwaped._iY);
 			return true;
 		}
-		if ((_jSelected._iBonus == 7 && _jSwaped._iBonus == 2)
-			|| (_jSelected._iBonus == 2 && _jSwaped._iBonus == 7)
-			|| (_jSelected._iBonus == 2 && _jSwaped._iBonus == 2)
-			|| (_jSelected._iBonus == 7 && _jSwaped._iBonus == 7))
+		if ((_jSelected._iBonus == (int)Game.BonusModifier.vertical_bomb_bonus && _jSwaped._iBonus == (int)Game.BonusModifier.horizontal_bomb_bonus)
+			|| (_jSelected._iBonus == (int)Game.BonusModifier.horizontal_bomb_bonus && _jSwaped._iBonus == (int)Game.BonusModifier.vertical_bomb_bonus)
+			|| (_jSelected._iBonus == (int)Game.BonusModifier.horizontal_bomb_bonus && _jSwaped._iBonus == (int)Game.BonusModifier.horizontal_bomb_bonus)
+			|| (_jSelected._iBonus == (int)Game.BonusModifier.vertical_bomb_bonus && _jSwaped._iBonus == (int)Game.BonusModifier.vertical_bomb_bonus))
 		{
-			_jSelected._iBonus = (_jSwaped._iBonus = 0);
+			_jSelected._iBonus = (_jSwaped._iBonus = (int)Game.BonusModifier.normal);
 			this.bombCrossExplosion(_jSelected._iX, _jSelected._iY, true);
 			return true;
 		}
-		if ((_jSelected._iBonus == 1 && _jSwaped._iBonus == 2)
-			|| (_jSelected._iBonus == 2 && _jSwaped._iBonus == 1))
+		if ((_jSelected._iBonus == (int)Game.BonusModifier.cross_bomb_bonus && _jSwaped._iBonus == (int)Game.BonusModifier.horizontal_bomb_bonus)
+			|| (_jSelected._iBonus == (int)Game.BonusModifier.horizontal_bomb_bonus && _jSwaped._iBonus == (int)Game.BonusModifier.cross_bomb_bonus))
 		{
 			this.bombMultiRow(_jSelected._iX, _jSelected._iY, _jSwaped._iX, _jSwaped._iY);
 			return true;
 		}
-		if ((_jSelected._iBonus == 1 && _jSwaped._iBonus == 7)
-			|| (_jSelected._iBonus == 7 && _jSwaped._iBonus == 1))
+		if ((_jSelected._iBonus == (int)Game.BonusModifier.cross_bomb_bonus && _jSwaped._iBonus == (int)Game.BonusModifier.vertical_bomb_bonus)
+			|| (_jSelected._iBonus == (int)Game.BonusModifier.vertical_bomb_bonus && _jSwaped._iBonus == (int)Game.BonusModifier.cross_bomb_bonus))
 		{
 			this.bombMultiCol(_jSelected._iX, _jSelected._iY, _jSwaped._iX, _jSwaped._iY);
 			return true;
 		}
 		// Never reached from destroyGroupedGameObject, which handles two spectrums before calling
 		// here.
-		if (_jSelected._iBonus == 3 && _jSwaped._iBonus == 3)
+		if (_jSelected._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus && _jSwaped._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus)
 		{
 			return true;
 		}
@@ -2350,22 +2350,22 @@ public class Game : MonoBehaviour
 		}
 		switch (this._scrGameObj[_iX, _iY]._iBonus)
 		{
-		case 0:
+		case (int)Game.BonusModifier.normal:
 			this.destroyOnlyOne(_iX, _iY);
 			break;
-		case 1:
+		case (int)Game.BonusModifier.cross_bomb_bonus:
 			this.bombClassicExplosion(_iX, _iY, -1);
 			break;
-		case 7:
+		case (int)Game.BonusModifier.vertical_bomb_bonus:
 			this.bombVerticalExplosion(_iX, _iY);
 			break;
-		case 2:
+		case (int)Game.BonusModifier.horizontal_bomb_bonus:
 			this.bombHorizontalExplosion(_iX, _iY);
 			break;
-		case 3:
-			this.bombSpectrumExplosion(_iX, _iY, UnityEngine.Random.Range(0, this._confLevel._iTotalColors), 0);
+		case (int)Game.BonusModifier.spectrum_cross_bomb_bonus:
+			this.bombSpectrumExplosion(_iX, _iY, UnityEngine.Random.Range(0, this._confLevel._iTotalColors), (int)Game.BonusModifier.normal);
 			break;
-		case 4:
+		case (int)Game.BonusModifier.downfall_bonus:
 			// A downfall piece is only destroyed while roped, and that removes a rope layer; a
 			// free one must reach the bottom row.
 			if (_scrGameObj[_iX, _iY]._iExtra > 0)
@@ -2373,16 +2373,16 @@ public class Game : MonoBehaviour
 				this.destroyOnlyOne(_iX, _iY);
 			}
 			break;
-		case 5:
+		case (int)Game.BonusModifier.fairy_bonus:
 			this.destroyOnlyOne(_iX, _iY);
 			break;
-		case 10:
+		case (int)Game.BonusModifier.cage_bonus:
 			this.DestroyBox(_iX, _iY);
 			break;
-		case 11:
+		case (int)Game.BonusModifier.cage_two_level_bonus:
 			this.DestroyBox(_iX, _iY);
 			break;
-		case 12:
+		case (int)Game.BonusModifier.cage_three_level_bonus:
 			this.DestroyBox(_iX, _iY);
 			break;
 		}
@@ -2397,7 +2397,7 @@ public class Game : MonoBehaviour
 	private void destroyOnlyOne(int _iX, int _iY)
 	{
 		int num = 0;
-		if (this._scrGameObj[_iX, _iY]._iExtra == 0 && this._scrGameObj[_iX, _iY]._iBonus != 4)
+		if (this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.normal && this._scrGameObj[_iX, _iY]._iBonus != (int)Game.BonusModifier.downfall_bonus)
 		{
 			if (this._scrSceneGame.IsModeBlock())
 			{
@@ -2417,7 +2417,7 @@ public class Game : MonoBehaviour
 			}
 			else if (this._scrSceneGame.IsModeEscape())
 			{
-				if (this._scrGameObj[_iX, _iY]._iBonus == 5)
+				if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.fairy_bonus)
 				{
 					this._scrSceneGame.incScore(this._scrGameObj[_iX, _iY].getMultiplicator() * this._scoreSystem._iScoreEscape);
 					this._scrSceneGame.updateEscapeCount(this._confGame._iDefIntVal);
@@ -2479,9 +2479,9 @@ public class Game : MonoBehaviour
 											{
 												if (!(i == _iX && j == _iY))
 												{
-													if ((this._scrGameObj[_iX, _iY]._iBonus != 10 && this._scrGameObj[_iX, _iY]._iBonus != 11 && this._scrGameObj[_iX, _iY]._iBonus != 12) && this._scrGameObj[_iX, _iY].IsBlocked() == false)
+													if ((this._scrGameObj[_iX, _iY]._iBonus != (int)Game.BonusModifier.cage_bonus && this._scrGameObj[_iX, _iY]._iBonus != (int)Game.BonusModifier.cage_two_level_bonus && this._scrGameObj[_iX, _iY]._iBonus != (int)Game.BonusModifier.cage_three_level_bonus) && this._scrGameObj[_iX, _iY].IsBlocked() == false)
 													{
-														if (this._scrGameObj[i, j]._iBonus == 10 || this._scrGameObj[i, j]._iBonus == 11 || this._scrGameObj[i, j]._iBonus == 12)
+														if (this._scrGameObj[i, j]._iBonus == (int)Game.BonusModifier.cage_bonus || this._scrGameObj[i, j]._iBonus == (int)Game.BonusModifier.cage_two_level_bonus || this._scrGameObj[i, j]._iBonus == (int)Game.BonusModifier.cage_three_level_bonus)
 														{
 															if (!this._alJewelToDestroy.Contains(this._scrGameObj[i, j]))
 															{
@@ -2523,7 +2523,7 @@ public class Game : MonoBehaviour
 		{
 			classicBombAnim = true;
 			classicBombExplosion++;
-			this._scrGameObj[_iX, _iY]._iBonus = 0;
+			this._scrGameObj[_iX, _iY]._iBonus = (int)Game.BonusModifier.normal;
 			this._scrGameObj[_iX, _iY].ClassicBombScale();
 			StartCoroutine(ClassicBombExplosion(_iX, _iY, _iNewBonus));
 		}
@@ -2627,8 +2627,8 @@ public class Game : MonoBehaviour
 	{
 		classicBombAnim = true;
 
-		this._scrGameObj[_iX, _iY]._iBonus = 0;
-		this._scrGameObj[_iX2, _iY2]._iBonus = 0;
+		this._scrGameObj[_iX, _iY]._iBonus = (int)Game.BonusModifier.normal;
+		this._scrGameObj[_iX2, _iY2]._iBonus = (int)Game.BonusModifier.normal;
 
 		classicBombExplosion++;
 
@@ -2640,7 +2640,7 @@ public class Game : MonoBehaviour
 
 	public void bombCrossExplosion(int _iX, int _iY, bool _bPlayExplosion = true)
 	{
-		this._scrGameObj[_iX, _iY]._iBonus = 0;
+		this._scrGameObj[_iX, _iY]._iBonus = (int)Game.BonusModifier.normal;
 		if (_bPlayExplosion)
 		{
 			this._scrGameObjExplosion[_iX, _iY].playExplosion(JewelExplosion.ExplosionType.cross, this._scrGameObj[_iX, _iY]._iType, true, this._scoreSystem._iScoreHorVerComb, _iX % 2 == 0, true);
@@ -2662,7 +2662,7 @@ public class Game : MonoBehaviour
 		}
 		else
 		{
-			this._scrGameObj[_iX, _iY]._iBonus = 0;
+			this._scrGameObj[_iX, _iY]._iBonus = (int)Game.BonusModifier.normal;
 			this._scrGameObjExplosion[_iX, _iY].playExplosion(JewelExplosion.ExplosionType.vertical, this._scrGameObj[_iX, _iY]._iType, true, this._scrGameObj[_iX, _iY].getMultiplicator() * this._scoreSystem._iScoreVertical, _iX % 2 == 0, true);
 			this._scrSceneGame.incScore(this._scrGameObj[_iX, _iY].getMultiplicator() * this._scoreSystem._iScoreVertical);
 			this._scrGameObj[_iX, _iY].playAudio(this._scrGameObj[_iX, _iY]._sounds._bombExplosion[UnityEngine.Random.Range(0, this._scrGameObj[_iX, _iY]._sounds._bombExplosion.Length)]);
@@ -2680,7 +2680,7 @@ public class Game : MonoBehaviour
 		}
 		else
 		{
-			this._scrGameObj[_iX, _iY]._iBonus = 0;
+			this._scrGameObj[_iX, _iY]._iBonus = (int)Game.BonusModifier.normal;
 			this._scrGameObjExplosion[_iX, _iY].playExplosion(JewelExplosion.ExplosionType.horizontal, this._scrGameObj[_iX, _iY]._iType, true, this._scrGameObj[_iX, _iY].getMultiplicator() * this._scoreSystem._iScoreHorizontal, _iX % 2 == 0, true);
 			this._scrSceneGame.incScore(this._scrGameObj[_iX, _iY].getMultiplicator() * this._scoreSystem._iScoreHorizontal);
 			this._scrGameObj[_iX, _iY].playAudio(this._scrGameObj[_iX, _iY]._sounds._bombExplosion[UnityEngine.Random.Range(0, this._scrGameObj[_iX, _iY]._sounds._bombExplosion.Length)]);
@@ -2799,7 +2799,7 @@ public class Game : MonoBehaviour
 		}
 		else
 		{
-			this._scrGameObj[_iX, _iY]._iBonus = 0;
+			this._scrGameObj[_iX, _iY]._iBonus = (int)Game.BonusModifier.normal;
 			if (!camController)
 				camController = Camera.main.transform.parent.GetComponent<CameraController>();
 			camController.ShakeCamera(1, 3, 3);
@@ -2833,8 +2833,8 @@ public class Game : MonoBehaviour
 	/// </summary>
 	public void bombMultiRow(int _iX, int _iY, int _iX2, int _iY2)
 	{
-		this._scrGameObj[_iX, _iY]._iBonus = 0;
-		this._scrGameObj[_iX2, _iY2]._iBonus = 0;
+		this._scrGameObj[_iX, _iY]._iBonus = (int)Game.BonusModifier.normal;
+		this._scrGameObj[_iX2, _iY2]._iBonus = (int)Game.BonusModifier.normal;
 		this._scrGameObjExplosion[_iX, _iY].playExplosion(JewelExplosion.ExplosionType.multiHorizontal, this._scrGameObj[_iX, _iY]._iType, true, this._scoreSystem._iScoreAroundComb, _iX % 2 == 0, true);
 		this._scrSceneGame.incScore(this._scoreSystem._iScoreAroundComb);
 		this.crossRowLeft(_iX, _iY);
@@ -2853,8 +2853,8 @@ public class Game : MonoBehaviour
 
 	public void bombMultiCol(int _iX, int _iY, int _iX2, int _iY2)
 	{
-		this._scrGameObj[_iX, _iY]._iBonus = 0;
-		this._scrGameObj[_iX2, _iY2]._iBonus = 0;
+		this._scrGameObj[_iX, _iY]._iBonus = (int)Game.BonusModifier.normal;
+		this._scrGameObj[_iX2, _iY2]._iBonus = (int)Game.BonusModifier.normal;
 		this._scrGameObjExplosion[_iX, _iY].playExplosion(JewelExplosion.ExplosionType.multiVertical, this._scrGameObj[_iX, _iY]._iType, true, this._scoreSystem._iScoreAroundComb, _iX % 2 == 0, true);
 		this._scrSceneGame.incScore(this._scoreSystem._iScoreAroundComb);
 		this.crossColUp(_iX, _iY);
@@ -2879,7 +2879,7 @@ public class Game : MonoBehaviour
 		if (!camController)
 			camController = Camera.main.transform.parent.GetComponent<CameraController>();
 		camController.ShakeCamera(1, 3, 3);
-		this._scrGameObj[_iX, _iY]._iBonus = 0;
+		this._scrGameObj[_iX, _iY]._iBonus = (int)Game.BonusModifier.normal;
 		for (int i = 0; i < this._confLevel._iTOTAL_COLS; i++)
 		{
 			for (int j = 0; j < this._confLevel._iTOTAL_ROWS; j++)
@@ -2889,7 +2889,7 @@ public class Game : MonoBehaviour
 					this._scrGameObj[i, j].setMultiplicator(this._confGame._iDefIntVal);
 					Vector3 vector = new Vector3(this._scrGameObj[_iX, _iY].transform.position.x, this._scrGameObj[_iX, _iY].transform.position.y, -3f);
 					Vector3 vector2 = new Vector3(this._scrGameObj[i, j].transform.position.x, this._scrGameObj[i, j].transform.position.y, -3f);
-					this._scrFireballController.PlayFireball(i, j, 0, vector, vector2);
+					this._scrFireballController.PlayFireball(i, j, (int)Game.BonusModifier.normal, vector, vector2);
 				}
 			}
 		}
@@ -2912,9 +2912,9 @@ public class Game : MonoBehaviour
 			{
 				if (this._scrGameObj[i, this._confGame._iStartValue].isEnable())
 				{
-					if (this._scrGameObj[i, this._confGame._iStartValue]._iBonus == 4)
+					if (this._scrGameObj[i, this._confGame._iStartValue]._iBonus == (int)Game.BonusModifier.downfall_bonus)
 					{
-						if (this._scrGameObj[i, this._confGame._iStartValue]._iExtra == 0)
+						if (this._scrGameObj[i, this._confGame._iStartValue]._iExtra == (int)Game.ExtrasModifier.normal)
 						{
 							this._scrGameObj[i, this._confGame._iStartValue].isReadyDownfall();
 							this._scrGameObj[i, this._confGame._iStartValue].downfallReceiveProperty(this._scrSceneGame._components._goDowngfallTarget.transform.position);
@@ -2963,7 +2963,7 @@ public class Game : MonoBehaviour
 							{
 								if (this._scrGameObj[j, i].isEnable())
 								{
-									if (this._scrGameObj[j, i]._iExtra == 0)
+									if (this._scrGameObj[j, i]._iExtra == (int)Game.ExtrasModifier.normal)
 									{
 										this._scrGameObj[j, i].swapEscaperUp();
 									}
@@ -2997,7 +2997,7 @@ public class Game : MonoBehaviour
 		}
 		int index = UnityEngine.Random.Range(this._confGame._iStartValue, this._alJewelEscaperTested.Count);
 		EscapeGenerator escapeGenerator2 = this._alJewelEscaperTested[index] as EscapeGenerator;
-		this._scrGameObj[escapeGenerator2._iX, escapeGenerator2._iY].setEscapeObject(5);
+		this._scrGameObj[escapeGenerator2._iX, escapeGenerator2._iY].setEscapeObject((int)Game.BonusModifier.fairy_bonus);
 		this.playSound(this._scrSceneGame._sounds._acEscaper);
 	}
 
@@ -3007,23 +3007,23 @@ public class Game : MonoBehaviour
 		{
 			return false;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 1)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cross_bomb_bonus)
 		{
 			return false;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 7)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.vertical_bomb_bonus)
 		{
 			return false;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 2)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.horizontal_bomb_bonus)
 		{
 			return false;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 3)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus)
 		{
 			return false;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 5)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.fairy_bonus)
 		{
 			return false;
 		}
@@ -3069,7 +3069,7 @@ public class Game : MonoBehaviour
 				break;
 			}
 		}
-		this._scrFireballController.PlayFireBallHappyMoment(num, num2, 1, this._scrSceneGame._components._goHappyMoment.transform.position, this._scrGameObj[num, num2].transform.position);
+		this._scrFireballController.PlayFireBallHappyMoment(num, num2, (int)Game.BonusModifier.cross_bomb_bonus, this._scrSceneGame._components._goHappyMoment.transform.position, this._scrGameObj[num, num2].transform.position);
 		this._scrSceneGame.updateMoves();
 	}
 
@@ -3101,9 +3101,9 @@ public class Game : MonoBehaviour
 			{
 				if (this.isPossibleToHappyBomb(i, j))
 				{
-					if (this._scrGameObj[i, j]._iBonus == 3)
+					if (this._scrGameObj[i, j]._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus)
 					{
-						this.bombSpectrumExplosion(i, j, UnityEngine.Random.Range(0, this._confLevel._iTotalColors), 0);
+						this.bombSpectrumExplosion(i, j, UnityEngine.Random.Range(0, this._confLevel._iTotalColors), (int)Game.BonusModifier.normal);
 					}
 					else
 					{
@@ -3214,11 +3214,11 @@ public class Game : MonoBehaviour
 		{
 			return flag;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 4 && this._scrGameObj[_iX, _iY]._iExtra == 0)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.downfall_bonus && this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.normal)
 		{
 			return flag;
 		}
-		if (!_bIgnoreSpectrum && (this._scrGameObj[_iX, _iY]._iBonus == 3 && this._scrGameObj[_iX, _iY]._iExtra == 0))
+		if (!_bIgnoreSpectrum && (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus && this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.normal))
 		{
 			return flag;
 		}
@@ -3244,23 +3244,23 @@ public class Game : MonoBehaviour
 		{
 			return flag;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 4)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.downfall_bonus)
 		{
 			return flag;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 1)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cross_bomb_bonus)
 		{
 			return flag;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 7)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.vertical_bomb_bonus)
 		{
 			return flag;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 2)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.horizontal_bomb_bonus)
 		{
 			return flag;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 3)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus)
 		{
 			return flag;
 		}
@@ -3289,23 +3289,23 @@ public class Game : MonoBehaviour
 		{
 			return flag;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 3)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus)
 		{
 			return !flag;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 1)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cross_bomb_bonus)
 		{
 			return !flag;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 7)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.vertical_bomb_bonus)
 		{
 			return !flag;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 2)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.horizontal_bomb_bonus)
 		{
 			return !flag;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 3)
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus)
 		{
 			return !flag;
 		}
@@ -3351,35 +3351,35 @@ public class Game : MonoBehaviour
 		bool flag = true;
 		if (this._scrGameObj[_iX, _iY] != null && this._scrGameObj[_iX, _iY].isEnable())
 		{
-			if (this._scrGameObj[_iX, _iY]._iBonus == 5)
+			if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.fairy_bonus)
 			{
 				return flag;
 			}
-			if (this._scrGameObj[_iX, _iY]._iBonus == 4)
+			if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.downfall_bonus)
 			{
 				return flag;
 			}
-			if (this._scrGameObj[_iX, _iY]._iBonus == 10)
+			if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cage_bonus)
 			{
 				return flag;
 			}
-			if (this._scrGameObj[_iX, _iY]._iBonus == 11)
+			if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cage_two_level_bonus)
 			{
 				return flag;
 			}
-			if (this._scrGameObj[_iX, _iY]._iBonus == 12)
+			if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cage_three_level_bonus)
 			{
 				return flag;
 			}
-			if (this._scrGameObj[_iX, _iY]._iExtra == 1)
+			if (this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.one_extra_cage_level)
 			{
 				return flag;
 			}
-			if (this._scrGameObj[_iX, _iY]._iExtra == 2)
+			if (this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.two_extras_cage_level)
 			{
 				return flag;
 			}
-			if (this._scrGameObj[_iX, _iY]._iExtra == 3)
+			if (this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.three_extras_cage_level)
 			{
 				return flag;
 			}
@@ -3436,11 +3436,11 @@ public class Game : MonoBehaviour
 		{
 			return false;
 		}
-		if (this._scrGameObj[_iX, _iY]._iBonus == 10 || this._scrGameObj[_iX, _iY]._iBonus == 11 || this._scrGameObj[_iX, _iY]._iBonus == 12 || this._scrGameObj[_iX, _iY].IsBlocked())
+		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cage_bonus || this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cage_two_level_bonus || this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cage_three_level_bonus || this._scrGameObj[_iX, _iY].IsBlocked())
 		{
 			return false;
 		}
-		if (this._scrGameObj[_iX, _iY]._iExtra == 1 || this._scrGameObj[_iX, _iY]._iExtra == 2 || this._scrGameObj[_iX, _iY]._iExtra == 3 || this._scrGameObj[_iX, _iY].IsBlocked())
+		if (this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.one_extra_cage_level || this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.two_extras_cage_level || this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.three_extras_cage_level || this._scrGameObj[_iX, _iY].IsBlocked())
 		{
 			return false;
 		}
@@ -3840,7 +3840,7 @@ public class Game : MonoBehaviour
 
 	public bool IsBonusOrExtra(int x, int y)
 	{
-		if (this.getAllJewels()[x, y]._iBonus == 10 || this.getAllJewels()[x, y]._iBonus == 11 || this.getAllJewels()[x, y]._iBonus == 12 || this.getAllJewels()[x, y]._iExtra == 1 || this.getAllJewels()[x, y]._iExtra == 2 || this.getAllJewels()[x, y]._iExtra == 3)
+		if (this.getAllJewels()[x, y]._iBonus == (int)Game.BonusModifier.cage_bonus || this.getAllJewels()[x, y]._iBonus == (int)Game.BonusModifier.cage_two_level_bonus || this.getAllJewels()[x, y]._iBonus == (int)Game.BonusModifier.cage_three_level_bonus || this.getAllJewels()[x, y]._iExtra == (int)Game.ExtrasModifier.one_extra_cage_level || this.getAllJewels()[x, y]._iExtra == (int)Game.ExtrasModifier.two_extras_cage_level || this.getAllJewels()[x, y]._iExtra == (int)Game.ExtrasModifier.three_extras_cage_level)
 		{
 			return true;
 		}
@@ -3933,7 +3933,7 @@ public class Game : MonoBehaviour
 				{
 					switch (this._scrGameObj[_iX, _iY]._iBonus)
 					{
-					case 0:
+					case (int)Game.BonusModifier.normal:
 						if (_scrGameObj[_iX, _iY]._iExtra > 0)
 						{
 							_scrGameObj[_iX, _iY].DestroyBoosterAnim(false);
@@ -3953,19 +3953,19 @@ public class Game : MonoBehaviour
 							}
 						}
 						break;
-					case 1:
+					case (int)Game.BonusModifier.cross_bomb_bonus:
 						this._scrGameObj[_iX, _iY].DestroyBoosterAnim(false);
 						break;
-					case 7:
+					case (int)Game.BonusModifier.vertical_bomb_bonus:
 						this._scrGameObj[_iX, _iY].DestroyBoosterAnim(false);
 						break;
-					case 2:
+					case (int)Game.BonusModifier.horizontal_bomb_bonus:
 						this._scrGameObj[_iX, _iY].DestroyBoosterAnim(false);
 						break;
-					case 3:
+					case (int)Game.BonusModifier.spectrum_cross_bomb_bonus:
 						this._scrGameObj[_iX, _iY].DestroyBoosterAnim(false);
 						break;
-					case 5:
+					case (int)Game.BonusModifier.fairy_bonus:
 						if (_scrGameObj[_iX, _iY]._iExtra > 0)
 						{
 							_scrGameObj[_iX, _iY].DestroyBoosterAnim(false);
@@ -3975,16 +3975,16 @@ public class Game : MonoBehaviour
 							this._scrGameObj[_iX, _iY].DestroyBoosterAnim(true);
 						}
 						break;
-					case 10:
+					case (int)Game.BonusModifier.cage_bonus:
 						_scrGameObj[_iX, _iY].DestroyBoosterAnim(false);
 						break;
-					case 11:
+					case (int)Game.BonusModifier.cage_two_level_bonus:
 						_scrGameObj[_iX, _iY].DestroyBoosterAnim(false);
 						break;
-					case 12:
+					case (int)Game.BonusModifier.cage_three_level_bonus:
 						_scrGameObj[_iX, _iY].DestroyBoosterAnim(false);
 						break;
-					case 4:
+					case (int)Game.BonusModifier.downfall_bonus:
 						_scrGameObj[_iX, _iY].DestroyBoosterAnim(false);
 						break;
 					}
