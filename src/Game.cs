@@ -859,7 +859,6 @@ public class Game : MonoBehaviour
 		gameObject.name = "ps_swipe1";
 		this._swapEffect[0] = gameObject.GetComponent<ParticleSystem>();
 		this._swapEffect[0].transform.position = Vector3.zero;
-		gameObject = null;
 		gameObject = UnityEngine.Object.Instantiate<GameObject>(this._gameObjects._goPrefSwapEffect, Vector3.zero, base.transform.rotation);
 		gameObject.transform.parent = this._gameObjects._goUniversalContainer.transform;
 		gameObject.transform.position = Vector3.zero;
@@ -1482,10 +1481,8 @@ public class Game : MonoBehaviour
 	/// </summary>
 	public void changeReshuffleMatrix(int _iX, int _iY, int _iX2, int _iY2)
 	{
-		GameObject gameObject = this._goGameObjs[_iX, _iY];
-		this._goGameObjs[_iX2, _iY2] = gameObject;
-		Jewel jewel = this._scrGameObj[_iX, _iY];
-		this._scrGameObj[_iX2, _iY2] = jewel;
+		this._goGameObjs[_iX2, _iY2] = this._goGameObjs[_iX, _iY];
+		this._scrGameObj[_iX2, _iY2] = this._scrGameObj[_iX, _iY];
 		this._scrGameObj[_iX2, _iY2]._iX = _iX2;
 		this._scrGameObj[_iX2, _iY2]._iY = _iY2;
 	}
@@ -1498,10 +1495,10 @@ public class Game : MonoBehaviour
 	{
 		this._alJewelVertical.Clear();
 		this._alJewelHorizontal.Clear();
-		int num = this.testOnLeft(this._alJewelHorizontal, _iX, _iY, _iType, false);
-		int num2 = this.testOnRight(this._alJewelHorizontal, _iX, _iY, _iType, false);
-		int num3 = this.testOnUp(this._alJewelVertical, _iX, _iY, _iType, false);
-		int num4 = this.testOnDown(this._alJewelVertical, _iX, _iY, _iType, false);
+		this.testOnLeft(this._alJewelHorizontal, _iX, _iY, _iType, false);
+		this.testOnRight(this._alJewelHorizontal, _iX, _iY, _iType, false);
+		this.testOnUp(this._alJewelVertical, _iX, _iY, _iType, false);
+		this.testOnDown(this._alJewelVertical, _iX, _iY, _iType, false);
 		_alTestGroup.AddRange(this._alJewelHorizontal);
 		_alTestGroup.AddRange(this._alJewelVertical);
 		return _alTestGroup.Count > this._confGame._iStartValue;
@@ -2396,7 +2393,6 @@ public class Game : MonoBehaviour
 	/// </summary>
 	private void destroyOnlyOne(int _iX, int _iY)
 	{
-		int num = 0;
 		if (this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.normal && this._scrGameObj[_iX, _iY]._iBonus != (int)Game.BonusModifier.downfall_bonus)
 		{
 			if (this._scrSceneGame.IsModeBlock())
@@ -3201,70 +3197,68 @@ public class Game : MonoBehaviour
 	/// </summary>
 	public bool isPossibleToDestroy(int _iX, int _iY, bool _bIgnoreSpectrum = false)
 	{
-		bool flag = false;
 		if (this._scrGameObj[_iX, _iY] == null)
 		{
-			return flag;
+			return false;
 		}
 		if (!this._scrGameObj[_iX, _iY].isEnable())
 		{
-			return flag;
+			return false;
 		}
 		if (this._scrGameObj[_iX, _iY].isProtected())
 		{
-			return flag;
+			return false;
 		}
 		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.downfall_bonus && this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.normal)
 		{
-			return flag;
+			return false;
 		}
 		if (!_bIgnoreSpectrum && (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus && this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.normal))
 		{
-			return flag;
+			return false;
 		}
-		return !flag;
+		return true;
 	}
 
 	public bool isPossibleToHappy(int _iX, int _iY)
 	{
-		bool flag = false;
 		if (this._scrGameObj[_iX, _iY] == null)
 		{
-			return flag;
+			return false;
 		}
 		if (!this._scrGameObj[_iX, _iY].isEnable())
 		{
-			return flag;
+			return false;
 		}
 		if (this._scrGameObj[_iX, _iY].isProtected())
 		{
-			return flag;
+			return false;
 		}
 		if (this._scrGameObj[_iX, _iY].IsBlocked())
 		{
-			return flag;
+			return false;
 		}
 		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.downfall_bonus)
 		{
-			return flag;
+			return false;
 		}
 		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cross_bomb_bonus)
 		{
-			return flag;
+			return false;
 		}
 		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.vertical_bomb_bonus)
 		{
-			return flag;
+			return false;
 		}
 		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.horizontal_bomb_bonus)
 		{
-			return flag;
+			return false;
 		}
 		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus)
 		{
-			return flag;
+			return false;
 		}
-		return !flag;
+		return true;
 	}
 
 	/// <summary>
@@ -3272,74 +3266,72 @@ public class Game : MonoBehaviour
 	/// </summary>
 	public bool isPossibleToHappyBomb(int _iX, int _iY)
 	{
-		bool flag = false;
 		if (this._scrGameObj[_iX, _iY] == null)
 		{
-			return flag;
+			return false;
 		}
 		if (!this._scrGameObj[_iX, _iY].isEnable())
 		{
-			return flag;
+			return false;
 		}
 		if (this._scrGameObj[_iX, _iY].isProtected())
 		{
-			return flag;
+			return false;
 		}
 		if (this._scrGameObj[_iX, _iY]._iExtra > 0)
 		{
-			return flag;
+			return false;
 		}
 		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus)
 		{
-			return !flag;
+			return true;
 		}
 		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cross_bomb_bonus)
 		{
-			return !flag;
+			return true;
 		}
 		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.vertical_bomb_bonus)
 		{
-			return !flag;
+			return true;
 		}
 		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.horizontal_bomb_bonus)
 		{
-			return !flag;
+			return true;
 		}
 		if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.spectrum_cross_bomb_bonus)
 		{
-			return !flag;
+			return true;
 		}
-		return flag;
+		return false;
 	}
 
 	public bool isPossibleToReshuffle(int _iX, int _iY)
 	{
-		bool flag = false;
 		if (!this.isPossiblePosX(_iX))
 		{
-			return flag;
+			return false;
 		}
 		if (!this.isPossiblePosY(_iY))
 		{
-			return flag;
+			return false;
 		}
 		if (!this.isPossiblePosY(_iY))
 		{
-			return flag;
+			return false;
 		}
 		if (!this.isPossibleGamePosition(_iX, _iY))
 		{
-			return flag;
+			return false;
 		}
 		if (this._scrGameObj[_iX, _iY] == null)
 		{
-			return flag;
+			return false;
 		}
 		if (!this._scrGameObj[_iX, _iY].isEnable())
 		{
-			return flag;
+			return false;
 		}
-		return !flag;
+		return true;
 	}
 
 	/// <summary>
@@ -3348,43 +3340,42 @@ public class Game : MonoBehaviour
 	/// </summary>
 	public bool isSpecialObjectToReshuffle(int _iX, int _iY)
 	{
-		bool flag = true;
 		if (this._scrGameObj[_iX, _iY] != null && this._scrGameObj[_iX, _iY].isEnable())
 		{
 			if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.fairy_bonus)
 			{
-				return flag;
+				return true;
 			}
 			if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.downfall_bonus)
 			{
-				return flag;
+				return true;
 			}
 			if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cage_bonus)
 			{
-				return flag;
+				return true;
 			}
 			if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cage_two_level_bonus)
 			{
-				return flag;
+				return true;
 			}
 			if (this._scrGameObj[_iX, _iY]._iBonus == (int)Game.BonusModifier.cage_three_level_bonus)
 			{
-				return flag;
+				return true;
 			}
 			if (this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.one_extra_cage_level)
 			{
-				return flag;
+				return true;
 			}
 			if (this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.two_extras_cage_level)
 			{
-				return flag;
+				return true;
 			}
 			if (this._scrGameObj[_iX, _iY]._iExtra == (int)Game.ExtrasModifier.three_extras_cage_level)
 			{
-				return flag;
+				return true;
 			}
 		}
-		return !flag;
+		return false;
 	}
 
 	public bool isPossiblePosX(int _iX)
