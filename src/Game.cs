@@ -760,44 +760,44 @@ public class Game : MonoBehaviour
 	/// <summary>
 	/// Two passes: fixed-colour jewels first, then random ones, so random picks can avoid matching
 	/// the fixed layout. Level arrays are stored top row first, hence the row loop running downward
-	/// while num counts up.
+	/// while _iPosition counts up.
 	/// </summary>
 	private void createActiveGameWorld()
 	{
-		int num = 0;
+		int _iPosition = 0;
 		for (int i = this._confLevel._iTOTAL_ROWS - 1; i >= 0; i--)
 		{
 			for (int j = this._confGame._iStartValue; j < this._confLevel._iTOTAL_COLS; j++)
 			{
-				this._iWorld[j, i] = this._confLevel._iGameWorld[num];
-				this.createJewelExplosion(j, i, this._iWorld[j, i], num);
-				if (this._confLevel._iGameJewels[num] <= this._confLevel._iTotalColors && this._confLevel._iGameJewels[num] != -1)
+				this._iWorld[j, i] = this._confLevel._iGameWorld[_iPosition];
+				this.createJewelExplosion(j, i, this._iWorld[j, i], _iPosition);
+				if (this._confLevel._iGameJewels[_iPosition] <= this._confLevel._iTotalColors && this._confLevel._iGameJewels[_iPosition] != -1)
 				{
-					this.createJewel(j, i, num, this._confLevel._iGameJewels[num], this._confLevel._iGameJewelBonus[num], this._confLevel._iGameJewelExtra[num]);
+					this.createJewel(j, i, _iPosition, this._confLevel._iGameJewels[_iPosition], this._confLevel._iGameJewelBonus[_iPosition], this._confLevel._iGameJewelExtra[_iPosition]);
 				}
 				// World code 4 marks an escape generator rather than a block tile.
-				if (this._confLevel._iGameWorld[num] > this._confGame._iStartValue && this._confLevel._iGameWorld[num] != 4)
+				if (this._confLevel._iGameWorld[_iPosition] > this._confGame._iStartValue && this._confLevel._iGameWorld[_iPosition] != 4)
 				{
-					this.createBlocks(j, i, this._confLevel._iGameWorld[num], num);
+					this.createBlocks(j, i, this._confLevel._iGameWorld[_iPosition], _iPosition);
 				}
-				if (this._confLevel._iGameWorld[num] == 4)
+				if (this._confLevel._iGameWorld[_iPosition] == 4)
 				{
-					this.createEscapeGenerator(j, i, this._confLevel._iGameWorld[num], num);
+					this.createEscapeGenerator(j, i, this._confLevel._iGameWorld[_iPosition], _iPosition);
 				}
-				num++;
+				_iPosition++;
 			}
 		}
-		num = 0;
+		_iPosition = 0;
 		for (int k = this._confLevel._iTOTAL_ROWS - 1; k >= 0; k--)
 		{
 			for (int l = this._confGame._iStartValue; l < this._confLevel._iTOTAL_COLS; l++)
 			{
-				if (this._confLevel._iGameJewels[num] > this._confLevel._iTotalColors || this._confLevel._iGameJewels[num] == -1)
+				if (this._confLevel._iGameJewels[_iPosition] > this._confLevel._iTotalColors || this._confLevel._iGameJewels[_iPosition] == -1)
 				{
-					this.createJewel(l, k, num, this._confLevel._iGameJewels[num], this._confLevel._iGameJewelBonus[num], this._confLevel._iGameJewelExtra[num]);
+					this.createJewel(l, k, _iPosition, this._confLevel._iGameJewels[_iPosition], this._confLevel._iGameJewelBonus[_iPosition], this._confLevel._iGameJewelExtra[_iPosition]);
 				}
-				this.StartJewelTest(l, k, num, this._confLevel._iGameJewels[num], this._confLevel._iGameJewelBonus[num], this._confLevel._iGameJewelExtra[num]);
-				num++;
+				this.StartJewelTest(l, k, _iPosition, this._confLevel._iGameJewels[_iPosition], this._confLevel._iGameJewelBonus[_iPosition], this._confLevel._iGameJewelExtra[_iPosition]);
+				_iPosition++;
 			}
 		}
 		if (this._confLevel._bModeDownfall)
@@ -820,32 +820,32 @@ public class Game : MonoBehaviour
 				this._scrGameTile[j, i] = null;
 			}
 		}
-		int num = this._confGame._iStartValue;
+		int _iPosition = this._confGame._iStartValue;
 		for (int k = this._confLevel._iTOTAL_ROWS - 1; k >= 0; k--)
 		{
 			for (int l = this._confGame._iStartValue; l < this._confLevel._iTOTAL_COLS; l++)
 			{
-				if (this._confLevel._iGameJewels[num] <= this._confLevel._iTotalColors && this._confLevel._iGameJewels[num] != -1)
+				if (this._confLevel._iGameJewels[_iPosition] <= this._confLevel._iTotalColors && this._confLevel._iGameJewels[_iPosition] != -1)
 				{
-					this.restartJewel(l, k, num, this._confLevel._iGameJewels[num], this._confLevel._iGameJewelBonus[num], this._confLevel._iGameJewelExtra[num]);
+					this.restartJewel(l, k, _iPosition, this._confLevel._iGameJewels[_iPosition], this._confLevel._iGameJewelBonus[_iPosition], this._confLevel._iGameJewelExtra[_iPosition]);
 				}
-				if (this._confLevel._iGameWorld[num] > this._confGame._iStartValue)
+				if (this._confLevel._iGameWorld[_iPosition] > this._confGame._iStartValue)
 				{
-					this.restartBlocks(l, k, this._confLevel._iGameWorld[num], num);
+					this.restartBlocks(l, k, this._confLevel._iGameWorld[_iPosition], _iPosition);
 				}
-				num++;
+				_iPosition++;
 			}
 		}
-		num = this._confGame._iStartValue;
+		_iPosition = this._confGame._iStartValue;
 		for (int m = this._confLevel._iTOTAL_ROWS - 1; m >= 0; m--)
 		{
 			for (int n = this._confGame._iStartValue; n < this._confLevel._iTOTAL_COLS; n++)
 			{
-				if (this._confLevel._iGameJewels[num] > this._confLevel._iTotalColors || this._confLevel._iGameJewels[num] == -1)
+				if (this._confLevel._iGameJewels[_iPosition] > this._confLevel._iTotalColors || this._confLevel._iGameJewels[_iPosition] == -1)
 				{
-					this.restartJewel(n, m, num, this._confLevel._iGameJewels[num], this._confLevel._iGameJewelBonus[num], this._confLevel._iGameJewelExtra[num]);
+					this.restartJewel(n, m, _iPosition, this._confLevel._iGameJewels[_iPosition], this._confLevel._iGameJewelBonus[_iPosition], this._confLevel._iGameJewelExtra[_iPosition]);
 				}
-				num++;
+				_iPosition++;
 			}
 		}
 	}
@@ -853,17 +853,17 @@ public class Game : MonoBehaviour
 	private void createSwapEffect()
 	{
 		this._swapEffect = new ParticleSystem[2];
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this._gameObjects._goPrefSwapEffect, Vector3.zero, base.transform.rotation);
-		gameObject.transform.parent = this._gameObjects._goUniversalContainer.transform;
-		gameObject.transform.position = Vector3.zero;
-		gameObject.name = "ps_swipe1";
-		this._swapEffect[0] = gameObject.GetComponent<ParticleSystem>();
+		GameObject _goSwapEffect = UnityEngine.Object.Instantiate<GameObject>(this._gameObjects._goPrefSwapEffect, Vector3.zero, base.transform.rotation);
+		_goSwapEffect.transform.parent = this._gameObjects._goUniversalContainer.transform;
+		_goSwapEffect.transform.position = Vector3.zero;
+		_goSwapEffect.name = "ps_swipe1";
+		this._swapEffect[0] = _goSwapEffect.GetComponent<ParticleSystem>();
 		this._swapEffect[0].transform.position = Vector3.zero;
-		gameObject = UnityEngine.Object.Instantiate<GameObject>(this._gameObjects._goPrefSwapEffect, Vector3.zero, base.transform.rotation);
-		gameObject.transform.parent = this._gameObjects._goUniversalContainer.transform;
-		gameObject.transform.position = Vector3.zero;
-		gameObject.name = "ps_swipe2";
-		this._swapEffect[1] = gameObject.GetComponent<ParticleSystem>();
+		_goSwapEffect = UnityEngine.Object.Instantiate<GameObject>(this._gameObjects._goPrefSwapEffect, Vector3.zero, base.transform.rotation);
+		_goSwapEffect.transform.parent = this._gameObjects._goUniversalContainer.transform;
+		_goSwapEffect.transform.position = Vector3.zero;
+		_goSwapEffect.name = "ps_swipe2";
+		this._swapEffect[1] = _goSwapEffect.GetComponent<ParticleSystem>();
 		this._swapEffect[1].transform.position = Vector3.zero;
 	}
 
@@ -888,26 +888,26 @@ public class Game : MonoBehaviour
 		this._goGameObjs[_iX, _iY].name = "Jewel" + _iPosition;
 		this._scrGameObj[_iX, _iY] = this._goGameObjs[_iX, _iY].GetComponent<Jewel>();
 		this._scrGameObj[_iX, _iY].createJewel(this, this._confGame);
-		int num = 0;
-		int num2 = _iType;
-		if (num2 > this._confLevel._iTotalColors || num2 == -1)
+		int _iTries = 0;
+		int _iColor = _iType;
+		if (_iColor > this._confLevel._iTotalColors || _iColor == -1)
 		{
 			for (;;)
 			{
 				// Integer Range excludes the upper bound, so colours come from _iStartValue up to
 				// _iTotalColors-1.
-				num2 = UnityEngine.Random.Range(this._confGame._iStartValue, this._confLevel._iTotalColors);
+				_iColor = UnityEngine.Random.Range(this._confGame._iStartValue, this._confLevel._iTotalColors);
 				this._alJewelTestGroup.Clear();
-				this.testGroupObject(this._alJewelTestGroup, _iX, _iY, num2);
-				num++;
-				if (this._alJewelTestGroup.Count <= this._confGame._iStartValue || num >= 1000)
+				this.testGroupObject(this._alJewelTestGroup, _iX, _iY, _iColor);
+				_iTries++;
+				if (this._alJewelTestGroup.Count <= this._confGame._iStartValue || _iTries >= 1000)
 				{
 					break;
 				}
 			}
 		}
 		this._iTotalActiveJewels++;
-		this._scrGameObj[_iX, _iY].activateJewel(_iX, _iY, num2, (int)Game.BonusModifier.normal, this._confGame._iStartValue);
+		this._scrGameObj[_iX, _iY].activateJewel(_iX, _iY, _iColor, (int)Game.BonusModifier.normal, this._confGame._iStartValue);
 		if (_iBonus > this._confGame._iStartValue)
 		{
 			this.setJewelBonus(_iX, _iY, _iBonus);
@@ -927,17 +927,17 @@ public class Game : MonoBehaviour
 		this._goGameObjs[_iX, _iY].transform.position = this.GetTargetPosition(_iX, _iY);
 		this._scrGameObj[_iX, _iY] = this._goGameObjs[_iX, _iY].GetComponent<Jewel>();
 		this._scrGameObj[_iX, _iY].createJewel(this, this._confGame);
-		int num = 0;
-		int num2 = _iType;
-		if (num2 > this._confLevel._iTotalColors || num2 == -1)
+		int _iTries = 0;
+		int _iColor = _iType;
+		if (_iColor > this._confLevel._iTotalColors || _iColor == -1)
 		{
 			for (;;)
 			{
-				num2 = UnityEngine.Random.Range(this._confGame._iStartValue, this._confLevel._iTotalColors);
+				_iColor = UnityEngine.Random.Range(this._confGame._iStartValue, this._confLevel._iTotalColors);
 				this._alJewelTestGroup.Clear();
-				this.testGroupObject(this._alJewelTestGroup, _iX, _iY, num2);
-				num++;
-				if (this._alJewelTestGroup.Count <= this._confGame._iStartValue || num >= 1000)
+				this.testGroupObject(this._alJewelTestGroup, _iX, _iY, _iColor);
+				_iTries++;
+				if (this._alJewelTestGroup.Count <= this._confGame._iStartValue || _iTries >= 1000)
 				{
 					break;
 				}
@@ -945,7 +945,7 @@ public class Game : MonoBehaviour
 		}
 		this._iTotalActiveJewels++;
 		this._scrGameObj[_iX, _iY].reset();
-		this._scrGameObj[_iX, _iY].activateJewel(_iX, _iY, num2, (int)Game.BonusModifier.normal, this._confGame._iStartValue);
+		this._scrGameObj[_iX, _iY].activateJewel(_iX, _iY, _iColor, (int)Game.BonusModifier.normal, this._confGame._iStartValue);
 		if (_iBonus > this._confGame._iStartValue)
 		{
 			this.setJewelBonus(_iX, _iY, _iBonus);
@@ -975,24 +975,24 @@ public class Game : MonoBehaviour
 		this._goGameObjs[_iX, _iY].transform.position = this.GetTargetPosition(_iX, _iY);
 		this._scrGameObj[_iX, _iY] = this._goGameObjs[_iX, _iY].GetComponent<Jewel>();
 		this._scrGameObj[_iX, _iY].createJewel(this, this._confGame);
-		int num = 0;
-		int num2 = _iType;
-		if (num2 > this._confLevel._iTotalColors || num2 == -1)
+		int _iTries = 0;
+		int _iColor = _iType;
+		if (_iColor > this._confLevel._iTotalColors || _iColor == -1)
 		{
 			for (;;)
 			{
-				num2 = UnityEngine.Random.Range(this._confGame._iStartValue, this._confLevel._iTotalColors);
+				_iColor = UnityEngine.Random.Range(this._confGame._iStartValue, this._confLevel._iTotalColors);
 				this._alJewelTestGroup.Clear();
-				this.testGroupObject(this._alJewelTestGroup, _iX, _iY, num2);
-				num++;
-				if (this._alJewelTestGroup.Count <= this._confGame._iStartValue || num >= 1000)
+				this.testGroupObject(this._alJewelTestGroup, _iX, _iY, _iColor);
+				_iTries++;
+				if (this._alJewelTestGroup.Count <= this._confGame._iStartValue || _iTries >= 1000)
 				{
 					break;
 				}
 			}
 		}
 		this._scrGameObj[_iX, _iY].reset();
-		this._scrGameObj[_iX, _iY].activateJewel(_iX, _iY, num2, (int)Game.BonusModifier.normal, this._confGame._iStartValue);
+		this._scrGameObj[_iX, _iY].activateJewel(_iX, _iY, _iColor, (int)Game.BonusModifier.normal, this._confGame._iStartValue);
 		if (_iBonus > this._confGame._iStartValue)
 		{
 			this.setJewelBonus(_iX, _iY, _iBonus);
@@ -1072,8 +1072,8 @@ public class Game : MonoBehaviour
 		this._goGameObjsExpl[_iX, _iY] = UnityEngine.Object.Instantiate<GameObject>(this._gameObjects._goPrefGameExplosion, this._confLevel._v3AllGameObjectPosition[_iX, _iY], base.transform.rotation);
 		this._goGameObjsExpl[_iX, _iY].transform.parent = this._gameObjects._goGameObjExplosionContainer.transform;
 		this._goGameObjsExpl[_iX, _iY].name = "Explosion" + _iPosition;
-		Vector3 vector = this._confLevel._v3AllGameObjectPosition[_iX, _iY];
-		this._goGameObjsExpl[_iX, _iY].transform.position = new Vector3(vector.x, vector.y, -4f);
+		Vector3 _v3CellPosition = this._confLevel._v3AllGameObjectPosition[_iX, _iY];
+		this._goGameObjsExpl[_iX, _iY].transform.position = new Vector3(_v3CellPosition.x, _v3CellPosition.y, -4f);
 		this._scrGameObjExplosion[_iX, _iY] = this._goGameObjsExpl[_iX, _iY].GetComponent<JewelExplosion>();
 		this._scrGameObjExplosion[_iX, _iY].Init(this, this._confGame);
 	}
@@ -1087,8 +1087,8 @@ public class Game : MonoBehaviour
 		this._goGameObjsBlock[_iX, _iY] = UnityEngine.Object.Instantiate<GameObject>(this._gameObjects._goPrefTileObj, this._confLevel._v3AllGameObjectPosition[_iX, _iY], base.transform.rotation);
 		this._goGameObjsBlock[_iX, _iY].transform.parent = this._gameObjects._goTileObjContainer.transform;
 		this._goGameObjsBlock[_iX, _iY].name = "Block" + _iPosition;
-		Vector3 vector = this._confLevel._v3AllGameObjectPosition[_iX, _iY];
-		this._goGameObjsBlock[_iX, _iY].transform.position = new Vector3(vector.x, vector.y, -2.5f);
+		Vector3 _v3CellPosition = this._confLevel._v3AllGameObjectPosition[_iX, _iY];
+		this._goGameObjsBlock[_iX, _iY].transform.position = new Vector3(_v3CellPosition.x, _v3CellPosition.y, -2.5f);
 		this._scrGameTile[_iX, _iY] = this._goGameObjsBlock[_iX, _iY].GetComponent<Block>();
 		this._scrGameTile[_iX, _iY].createBlock(this);
 		this._scrGameTile[_iX, _iY].activeBlock(_iX, _iY, _iType);
@@ -1114,15 +1114,15 @@ public class Game : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this._gameObjects._goPrefEscapeGenerator, this._confLevel._v3AllGameObjectPosition[_iX, _iY], base.transform.rotation);
-		gameObject.transform.parent = this._gameObjects._goTileObjContainer.transform;
-		gameObject.name = "Block" + _iPosition;
-		Vector3 vector = this._confLevel._v3AllGameObjectPosition[_iX, _iY];
-		gameObject.transform.position = new Vector3(vector.x, vector.y, -2.5f);
-		this._alJewelEscapeGenerator.Add(gameObject);
-		EscapeGenerator component = gameObject.GetComponent<EscapeGenerator>();
-		component.activateEscapeGenerator(_iX, _iY);
-		this._alJewelEscapeGeneratorscript.Add(component);
+		GameObject _goEscapeGenerator = UnityEngine.Object.Instantiate<GameObject>(this._gameObjects._goPrefEscapeGenerator, this._confLevel._v3AllGameObjectPosition[_iX, _iY], base.transform.rotation);
+		_goEscapeGenerator.transform.parent = this._gameObjects._goTileObjContainer.transform;
+		_goEscapeGenerator.name = "Block" + _iPosition;
+		Vector3 _v3CellPosition = this._confLevel._v3AllGameObjectPosition[_iX, _iY];
+		_goEscapeGenerator.transform.position = new Vector3(_v3CellPosition.x, _v3CellPosition.y, -2.5f);
+		this._alJewelEscapeGenerator.Add(_goEscapeGenerator);
+		EscapeGenerator _scrEscapeGenerator = _goEscapeGenerator.GetComponent<EscapeGenerator>();
+		_scrEscapeGenerator.activateEscapeGenerator(_iX, _iY);
+		this._alJewelEscapeGeneratorscript.Add(_scrEscapeGenerator);
 	}
 
 	private void createDownfallArrow()
@@ -1131,11 +1131,11 @@ public class Game : MonoBehaviour
 		{
 			if (this.isPossibleGamePosition(i, 0))
 			{
-				Vector3 vector = new Vector3(this._confLevel.getPositionX(i), this._confLevel.getPositionY(-1.3f, 0), -2.5f);
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this._gameObjects._goPrefDownfallArrow, vector, base.transform.rotation);
-				gameObject.transform.parent = this._gameObjects._goTileObjContainer.transform;
-				gameObject.name = "Arrow";
-				this._alJewelEscapeGenerator.Add(gameObject);
+				Vector3 _v3ArrowPosition = new Vector3(this._confLevel.getPositionX(i), this._confLevel.getPositionY(-1.3f, 0), -2.5f);
+				GameObject _goArrow = UnityEngine.Object.Instantiate<GameObject>(this._gameObjects._goPrefDownfallArrow, _v3ArrowPosition, base.transform.rotation);
+				_goArrow.transform.parent = this._gameObjects._goTileObjContainer.transform;
+				_goArrow.name = "Arrow";
+				this._alJewelEscapeGenerator.Add(_goArrow);
 			}
 		}
 	}
@@ -1272,8 +1272,8 @@ public class Game : MonoBehaviour
 			}
 			else if (this._eInputState == Game.InputState.selected)
 			{
-				float num = Input.mousePosition.x - this._v3InputMouse.x;
-				float num2 = Input.mousePosition.y - this._v3InputMouse.y;
+				float _fDeltaX = Input.mousePosition.x - this._v3InputMouse.x;
+				float _fDeltaY = Input.mousePosition.y - this._v3InputMouse.y;
 				if (this._scrTmpSelected == null)
 				{
 					this._eInputState = Game.InputState.free;
@@ -1282,8 +1282,8 @@ public class Game : MonoBehaviour
 				
 				if (this._bActiveBonus)
 				{
-					if (Mathf.Abs(num) < 5f
-						&& Mathf.Abs(num2) < 5f)
+					if (Mathf.Abs(_fDeltaX) < 5f
+						&& Mathf.Abs(_fDeltaY) < 5f)
 					{
 						this.GetBonusDestroy(this._scrTmpSelected._iX, this._scrTmpSelected._iY);
 					}
@@ -1291,14 +1291,14 @@ public class Game : MonoBehaviour
 					this._eInputState = Game.InputState.free;
 					return;
 				}
-				if (Mathf.Abs(num) > Mathf.Abs(num2))
+				if (Mathf.Abs(_fDeltaX) > Mathf.Abs(_fDeltaY))
 				{
-					if (num > this._iDistance)
+					if (_fDeltaX > this._iDistance)
 					{
 						this.swipeJewel(Game.Direction.right, this._scrTmpSelected._iX, this._scrTmpSelected._iY);
 						return;
 					}
-					if (num < -this._iDistance)
+					if (_fDeltaX < -this._iDistance)
 					{
 						this.swipeJewel(Game.Direction.left, this._scrTmpSelected._iX, this._scrTmpSelected._iY);
 						return;
@@ -1308,12 +1308,12 @@ public class Game : MonoBehaviour
 				{
 					// Screen y grows upward but board rows grow downward here, so a positive mouse
 					// y delta swipes down.
-					if (num2 > this._iDistance)
+					if (_fDeltaY > this._iDistance)
 					{
 						this.swipeJewel(Game.Direction.down, this._scrTmpSelected._iX, this._scrTmpSelected._iY);
 						return;
 					}
-					if (num2 < -this._iDistance)
+					if (_fDeltaY < -this._iDistance)
 					{
 						this.swipeJewel(Game.Direction.up, this._scrTmpSelected._iX, this._scrTmpSelected._iY);
 						return;
@@ -1336,12 +1336,12 @@ public class Game : MonoBehaviour
 		{
 			return null;
 		}
-		GameObject gameObject = raycastHit.collider.gameObject;
-		if (gameObject == null)
+		GameObject _goHit = raycastHit.collider.gameObject;
+		if (_goHit == null)
 		{
 			return null;
 		}
-		return gameObject.GetComponent<Jewel>();
+		return _goHit.GetComponent<Jewel>();
 	}
 
 	/// <summary>
@@ -1463,9 +1463,9 @@ public class Game : MonoBehaviour
 
 	public void ChangeSwapMatrix(int _iX1, int _iY1, int _iX2, int _iY2)
 	{
-		GameObject gameObject = this._goGameObjs[_iX1, _iY1];
+		GameObject _goTmp = this._goGameObjs[_iX1, _iY1];
 		this._goGameObjs[_iX1, _iY1] = this._goGameObjs[_iX2, _iY2];
-		this._goGameObjs[_iX2, _iY2] = gameObject;
+		this._goGameObjs[_iX2, _iY2] = _goTmp;
 		Jewel jewel = this._scrGameObj[_iX1, _iY1];
 		this._scrGameObj[_iX1, _iY1] = this._scrGameObj[_iX2, _iY2];
 		this._scrGameObj[_iX2, _iY2] = jewel;
@@ -1512,13 +1512,13 @@ public class Game : MonoBehaviour
 	{
 		this._alJewelVertical.Clear();
 		this._alJewelHorizontal.Clear();
-		int num = this.testOnLeft(this._alJewelHorizontal, _iX, _iY, _iType, _bCheckDuplicates);
-		int num2 = this.testOnRight(this._alJewelHorizontal, _iX, _iY, _iType, _bCheckDuplicates);
-		int num3 = this.testOnUp(this._alJewelVertical, _iX, _iY, _iType, _bCheckDuplicates);
-		int num4 = this.testOnDown(this._alJewelVertical, _iX, _iY, _iType, _bCheckDuplicates);
+		int _iLeft = this.testOnLeft(this._alJewelHorizontal, _iX, _iY, _iType, _bCheckDuplicates);
+		int _iRight = this.testOnRight(this._alJewelHorizontal, _iX, _iY, _iType, _bCheckDuplicates);
+		int _iUp = this.testOnUp(this._alJewelVertical, _iX, _iY, _iType, _bCheckDuplicates);
+		int _iDown = this.testOnDown(this._alJewelVertical, _iX, _iY, _iType, _bCheckDuplicates);
 		// A line of five or more (four neighbours in one axis) is checked first, so it wins over
 		// the L/T shape; the matched jewel is kept and turned into a spectrum bomb (bonus 3).
-		if (num + num2 >= 4 || num3 + num4 >= 4)
+		if (_iLeft + _iRight >= 4 || _iUp + _iDown >= 4)
 		{
 			this._alJewelToDestroy.AddRange(this._alJewelVertical);
 			this._alJewelToDestroy.AddRange(this._alJewelHorizontal);
@@ -1528,7 +1528,7 @@ public class Game : MonoBehaviour
 		}
 		// L or T shape: at least two neighbours on both axes; the centre jewel stays, protected,
 		// and becomes a classic bomb (bonus 1).
-		if (num + num2 >= 2 && num3 + num4 >= 2)
+		if (_iLeft + _iRight >= 2 && _iUp + _iDown >= 2)
 		{
 			this._alJewelToDestroy.AddRange(this._alJewelVertical);
 			this._alJewelToDestroy.AddRange(this._alJewelHorizontal);
@@ -1539,7 +1539,7 @@ public class Game : MonoBehaviour
 		}
 		// Four in a row horizontally: vertical neighbours are dropped so only the row is
 		// destroyed, and the centre jewel becomes bonus 7.
-		if (num + num2 >= 3)
+		if (_iLeft + _iRight >= 3)
 		{
 			this._alJewelVertical.Clear();
 			this._alJewelToDestroy.AddRange(this._alJewelVertical);
@@ -1552,7 +1552,7 @@ public class Game : MonoBehaviour
 		}
 		// Four in a column: horizontal neighbours are dropped and the centre jewel becomes bonus
 		// 2, the mirror of the row case.
-		if (num3 + num4 >= 3)
+		if (_iUp + _iDown >= 3)
 		{
 			this._alJewelHorizontal.Clear();
 			this._alJewelToDestroy.AddRange(this._alJewelVertical);
@@ -1564,7 +1564,7 @@ public class Game : MonoBehaviour
 			return this._alJewelToDestroy.Count > 0;
 		}
 		// Plus shape of exactly one neighbour in each direction also yields a classic bomb.
-		if (num3 == 1 && num4 == 1 && num2 == 1 && num == 1)
+		if (_iUp == 1 && _iDown == 1 && _iRight == 1 && _iLeft == 1)
 		{
 			this._alJewelToDestroy.AddRange(this._alJewelVertical);
 			this._alJewelToDestroy.AddRange(this._alJewelHorizontal);
@@ -1576,14 +1576,14 @@ public class Game : MonoBehaviour
 		}
 		// Plain three in a row: the swapped jewel itself joins the destroy list, unlike the
 		// bomb-forming cases above where it is removed to survive.
-		if (num + num2 == 2)
+		if (_iLeft + _iRight == 2)
 		{
 			this._alJewelVertical.Clear();
 			this._alJewelHorizontal.Add(this._scrGameObj[_iX, _iY]);
 			this._alJewelToDestroy.AddRange(this._alJewelHorizontal);
 			return this._alJewelToDestroy.Count > 0;
 		}
-		if (num3 + num4 == 2)
+		if (_iUp + _iDown == 2)
 		{
 			this._alJewelHorizontal.Clear();
 			this._alJewelVertical.Add(this._scrGameObj[_iX, _iY]);
@@ -1671,10 +1671,10 @@ public class Game : MonoBehaviour
 	/// </summary>
 	private void checkForCombo()
 	{
-		ArrayList arrayList = new ArrayList();
-		ArrayList arrayList2 = new ArrayList();
+		ArrayList _alComboJewels = new ArrayList();
+		ArrayList _alNewBombs = new ArrayList();
 		this._alBombTest.Clear();
-		arrayList2.Clear();
+		_alNewBombs.Clear();
 		for (int i = this._confGame._iStartValue; i < this._confLevel._iTOTAL_COLS; i++)
 		{
 			for (int j = this._confLevel._iTOTAL_ROWS - 1; j >= this._confGame._iStartValue; j--)
@@ -1689,29 +1689,29 @@ public class Game : MonoBehaviour
 							{
 								if (!this._alBombTest.Contains(this._scrGameObj[i, j]))
 								{
-									ArrayList arrayList3 = new ArrayList();
-									ArrayList arrayList4 = new ArrayList();
-									int num = this.testOnLeft(arrayList3, i, j, this._scrGameObj[i, j]._iType, false);
-									int num2 = this.testOnRight(arrayList3, i, j, this._scrGameObj[i, j]._iType, false);
-									int num3 = this.testOnUp(arrayList4, i, j, this._scrGameObj[i, j]._iType, false);
-									int num4 = this.testOnDown(arrayList4, i, j, this._scrGameObj[i, j]._iType, false);
-									if (num + num2 >= 2 && num3 + num4 >= 2)
+									ArrayList _alHorizontal = new ArrayList();
+									ArrayList _alVertical = new ArrayList();
+									int _iLeft = this.testOnLeft(_alHorizontal, i, j, this._scrGameObj[i, j]._iType, false);
+									int _iRight = this.testOnRight(_alHorizontal, i, j, this._scrGameObj[i, j]._iType, false);
+									int _iUp = this.testOnUp(_alVertical, i, j, this._scrGameObj[i, j]._iType, false);
+									int _iDown = this.testOnDown(_alVertical, i, j, this._scrGameObj[i, j]._iType, false);
+									if (_iLeft + _iRight >= 2 && _iUp + _iDown >= 2)
 									{
-										this._alBombTest.AddRange(arrayList3);
-										this._alBombTest.AddRange(arrayList4);
+										this._alBombTest.AddRange(_alHorizontal);
+										this._alBombTest.AddRange(_alVertical);
 										this._alJewelToDestroy.Remove(this._scrGameObj[i, j]);
 										this._scrGameObj[i, j]._bIsProtected = true;
 										this.comboBomb(this._scrGameObj[i, j], 1);
-										arrayList2.Add(this._scrGameObj[i, j]);
+										_alNewBombs.Add(this._scrGameObj[i, j]);
 									}
-									else if (num3 == 1 && num4 == 1 && num2 == 1 && num == 1)
+									else if (_iUp == 1 && _iDown == 1 && _iRight == 1 && _iLeft == 1)
 									{
-										this._alBombTest.AddRange(arrayList3);
-										this._alBombTest.AddRange(arrayList4);
+										this._alBombTest.AddRange(_alHorizontal);
+										this._alBombTest.AddRange(_alVertical);
 										this._alJewelToDestroy.Remove(this._scrGameObj[i, j]);
 										this._scrGameObj[i, j]._bIsProtected = true;
 										this.comboBomb(this._scrGameObj[i, j], 1);
-										arrayList2.Add(this._scrGameObj[i, j]);
+										_alNewBombs.Add(this._scrGameObj[i, j]);
 									}
 								}
 							}
@@ -1722,33 +1722,33 @@ public class Game : MonoBehaviour
 								// threshold.
 								this._alJewelToDestroy.Clear();
 								this._alJewelTestGroup.Clear();
-								if (this.isJewelOnComboGroup(arrayList, this._scrGameObj[i, j]))
+								if (this.isJewelOnComboGroup(_alComboJewels, this._scrGameObj[i, j]))
 								{
 									if (!this._alBombTest.Contains(this._scrGameObj[i, j]))
 									{
-										ArrayList arrayList5 = new ArrayList();
-										ArrayList arrayList6 = new ArrayList();
-										int num5 = this.testOnLeft(arrayList5, i, j, this._scrGameObj[i, j]._iType, false);
-										int num6 = this.testOnRight(arrayList5, i, j, this._scrGameObj[i, j]._iType, false);
-										int num7 = this.testOnUp(arrayList6, i, j, this._scrGameObj[i, j]._iType, false);
-										int num8 = this.testOnDown(arrayList6, i, j, this._scrGameObj[i, j]._iType, false);
-										if (num5 + num6 >= 2 && num7 + num8 >= 2)
+										ArrayList _alHorizontal = new ArrayList();
+										ArrayList _alVertical = new ArrayList();
+										int _iLeft = this.testOnLeft(_alHorizontal, i, j, this._scrGameObj[i, j]._iType, false);
+										int _iRight = this.testOnRight(_alHorizontal, i, j, this._scrGameObj[i, j]._iType, false);
+										int _iUp = this.testOnUp(_alVertical, i, j, this._scrGameObj[i, j]._iType, false);
+										int _iDown = this.testOnDown(_alVertical, i, j, this._scrGameObj[i, j]._iType, false);
+										if (_iLeft + _iRight >= 2 && _iUp + _iDown >= 2)
 										{
-											this._alBombTest.AddRange(arrayList5);
-											this._alBombTest.AddRange(arrayList6);
+											this._alBombTest.AddRange(_alHorizontal);
+											this._alBombTest.AddRange(_alVertical);
 											this._alJewelToDestroy.Remove(this._scrGameObj[i, j]);
 											this._scrGameObj[i, j]._bIsProtected = true;
 											this.comboBomb(this._scrGameObj[i, j], 1);
-											arrayList2.Add(this._scrGameObj[i, j]);
+											_alNewBombs.Add(this._scrGameObj[i, j]);
 										}
-										else if (num7 == 1 && num8 == 1 && num6 == 1 && num5 == 1)
+										else if (_iUp == 1 && _iDown == 1 && _iRight == 1 && _iLeft == 1)
 										{
-											this._alBombTest.AddRange(arrayList5);
-											this._alBombTest.AddRange(arrayList6);
+											this._alBombTest.AddRange(_alHorizontal);
+											this._alBombTest.AddRange(_alVertical);
 											this._alJewelToDestroy.Remove(this._scrGameObj[i, j]);
 											this._scrGameObj[i, j]._bIsProtected = true;
 											this.comboBomb(this._scrGameObj[i, j], 1);
-											arrayList2.Add(this._scrGameObj[i, j]);
+											_alNewBombs.Add(this._scrGameObj[i, j]);
 										}
 									}
 								}
@@ -1757,7 +1757,7 @@ public class Game : MonoBehaviour
 									this.finalGroupObject(this._alJewelTestGroup, i, j, this._scrGameObj[i, j]._iType, true, true);
 									if (this._alJewelToDestroy.Count >= 3)
 									{
-										arrayList.AddRange(this._alJewelToDestroy);
+										_alComboJewels.AddRange(this._alJewelToDestroy);
 										this._scrMessageController.updateCounter();
 										for (int k = this._confGame._iStartValue; k < this._alJewelToDestroy.Count; k++)
 										{
@@ -1777,17 +1777,17 @@ public class Game : MonoBehaviour
 		}
 		// Jewels that became bombs in this pass are taken out of the destroy list so they survive;
 		// l-- offsets the shift after Remove.
-		for (int l = this._confGame._iStartValue; l < arrayList.Count; l++)
+		for (int l = this._confGame._iStartValue; l < _alComboJewels.Count; l++)
 		{
-			if (arrayList2.Contains(arrayList[l] as Jewel))
+			if (_alNewBombs.Contains(_alComboJewels[l] as Jewel))
 			{
-				Jewel jewel = arrayList[l] as Jewel;
-				arrayList.Remove(jewel);
+				Jewel jewel = _alComboJewels[l] as Jewel;
+				_alComboJewels.Remove(jewel);
 				this._alJewelToDestroy.Remove(jewel);
 				l--;
 			}
 		}
-		this.eliminateDuplicates(arrayList);
+		this.eliminateDuplicates(_alComboJewels);
 	}
 
 	/// <summary>
@@ -1796,19 +1796,19 @@ public class Game : MonoBehaviour
 	/// </summary>
 	private void eliminateDuplicates(ArrayList _alNeedEdit)
 	{
-		ArrayList arrayList = new ArrayList();
-		foreach (object obj in _alNeedEdit)
+		ArrayList _alDistinct = new ArrayList();
+		foreach (object _oJewel in _alNeedEdit)
 		{
-			if (!arrayList.Contains(obj))
+			if (!_alDistinct.Contains(_oJewel))
 			{
-				if (obj != null)
+				if (_oJewel != null)
 				{
-					arrayList.Add(obj);
+					_alDistinct.Add(_oJewel);
 				}
 			}
 		}
 		this._alJewelToDestroy.Clear();
-		this._alJewelToDestroy.AddRange(arrayList);
+		this._alJewelToDestroy.AddRange(_alDistinct);
 		this.setCheckCombo(false);
 		if (this._alJewelToDestroy.Count > 0)
 		{
@@ -1967,15 +1967,15 @@ public class Game : MonoBehaviour
 			this._scrTmpSwapped = null;
 			return false;
 		}
-		ArrayList arrayList = new ArrayList();
-		ArrayList arrayList2 = new ArrayList();
+		ArrayList _alSelectedGroup = new ArrayList();
+		ArrayList _alSwappedGroup = new ArrayList();
 		this._alJewelToDestroy.Clear();
 		this._ePlayState = Game.GameplayState._eGroup;
-		bool flag2 = this.finalGroupObject(arrayList, _jSelected._iX, _jSelected._iY, _jSelected._iType, false, false);
+		bool _bSelectedMatched = this.finalGroupObject(_alSelectedGroup, _jSelected._iX, _jSelected._iY, _jSelected._iType, false, false);
 		// The first group scores with multiplier 1 and the counter then moves on, so a second
 		// group found by the other jewel scores higher.
 		this._iGlobalMultiplicator = 1;
-		if (flag2)
+		if (_bSelectedMatched)
 		{
 			for (int i = this._confGame._iStartValue; i < this._alJewelToDestroy.Count; i++)
 			{
@@ -1983,10 +1983,10 @@ public class Game : MonoBehaviour
 			}
 			this._iGlobalMultiplicator++;
 		}
-		bool flag3 = this.finalGroupObject(arrayList2, _jSwaped._iX, _jSwaped._iY, _jSwaped._iType, flag2, false);
-		if (flag3)
+		bool _bSwappedMatched = this.finalGroupObject(_alSwappedGroup, _jSwaped._iX, _jSwaped._iY, _jSwaped._iType, _bSelectedMatched, false);
+		if (_bSwappedMatched)
 		{
-			bool flag4 = false;
+			bool _bNewInGroup = false;
 			for (int j = this._confGame._iStartValue; j < this._alJewelToDestroy.Count; j++)
 			{
 				Jewel jewel = this._alJewelToDestroy[j] as Jewel;
@@ -1994,8 +1994,8 @@ public class Game : MonoBehaviour
 				// jewels matched, the new ones are fixed at 2.
 				if (jewel.getMultiplicator() == 0)
 				{
-					flag4 = true;
-					if (!flag2)
+					_bNewInGroup = true;
+					if (!_bSelectedMatched)
 					{
 						jewel.setMultiplicator(this._iGlobalMultiplicator);
 					}
@@ -2005,14 +2005,14 @@ public class Game : MonoBehaviour
 					}
 				}
 			}
-			if (flag4)
+			if (_bNewInGroup)
 			{
 				this._iGlobalMultiplicator++;
 			}
 		}
 		// Neither jewel matched: the swap is reversed, except with the extra-move booster, which
 		// keeps the swap and only spends the booster.
-		if (!flag2 && !flag3)
+		if (!_bSelectedMatched && !_bSwappedMatched)
 		{
 			this._ePlayState = Game.GameplayState._eSwapback;
 			if (this._bBonusMove)
@@ -2031,7 +2031,7 @@ public class Game : MonoBehaviour
 			this._scrTmpSwapped = null;
 			return false;
 		}
-		if (flag2 || flag3)
+		if (_bSelectedMatched || _bSwappedMatched)
 		{
 			if (this._bBonusMove)
 			{
@@ -2804,19 +2804,19 @@ public class Game : MonoBehaviour
 			this.addJewelToDestroy(_iX, _iY);
 			// Range with int arguments excludes the top value, so the colour is in
 			// 0.._iTotalColors-1.
-			int num = (_iType < 0) ? UnityEngine.Random.Range(0, this._confLevel._iTotalColors) : _iType;
+			int _iColor = (_iType < 0) ? UnityEngine.Random.Range(0, this._confLevel._iTotalColors) : _iType;
 			for (int i = 0; i < this._confLevel._iTOTAL_COLS; i++)
 			{
 				for (int j = 0; j < this._confLevel._iTOTAL_ROWS; j++)
 				{
 					if (this.isPossibleToDestroy(i, j, false))
 					{
-						if (this._scrGameObj[i, j]._iType == num)
+						if (this._scrGameObj[i, j]._iType == _iColor)
 						{
 							this._scrGameObj[i, j].setMultiplicator(this._confGame._iDefIntVal);
-							Vector3 vector = new Vector3(this._scrGameObj[_iX, _iY].transform.position.x, this._scrGameObj[_iX, _iY].transform.position.y, -3f);
-							Vector3 vector2 = new Vector3(this._scrGameObj[i, j].transform.position.x, this._scrGameObj[i, j].transform.position.y, -3f);
-							this._scrFireballController.PlayFireball(i, j, _iBonus, vector, vector2);
+							Vector3 _v3Start = new Vector3(this._scrGameObj[_iX, _iY].transform.position.x, this._scrGameObj[_iX, _iY].transform.position.y, -3f);
+							Vector3 _v3End = new Vector3(this._scrGameObj[i, j].transform.position.x, this._scrGameObj[i, j].transform.position.y, -3f);
+							this._scrFireballController.PlayFireball(i, j, _iBonus, _v3Start, _v3End);
 						}
 					}
 				}
@@ -2883,9 +2883,9 @@ public class Game : MonoBehaviour
 				if (this.isPossibleToDestroy(i, j, false))
 				{
 					this._scrGameObj[i, j].setMultiplicator(this._confGame._iDefIntVal);
-					Vector3 vector = new Vector3(this._scrGameObj[_iX, _iY].transform.position.x, this._scrGameObj[_iX, _iY].transform.position.y, -3f);
-					Vector3 vector2 = new Vector3(this._scrGameObj[i, j].transform.position.x, this._scrGameObj[i, j].transform.position.y, -3f);
-					this._scrFireballController.PlayFireball(i, j, (int)Game.BonusModifier.normal, vector, vector2);
+					Vector3 _v3Start = new Vector3(this._scrGameObj[_iX, _iY].transform.position.x, this._scrGameObj[_iX, _iY].transform.position.y, -3f);
+					Vector3 _v3End = new Vector3(this._scrGameObj[i, j].transform.position.x, this._scrGameObj[i, j].transform.position.y, -3f);
+					this._scrFireballController.PlayFireball(i, j, (int)Game.BonusModifier.normal, _v3Start, _v3End);
 				}
 			}
 		}
@@ -2992,8 +2992,8 @@ public class Game : MonoBehaviour
 			return;
 		}
 		int index = UnityEngine.Random.Range(this._confGame._iStartValue, this._alJewelEscaperTested.Count);
-		EscapeGenerator escapeGenerator2 = this._alJewelEscaperTested[index] as EscapeGenerator;
-		this._scrGameObj[escapeGenerator2._iX, escapeGenerator2._iY].setEscapeObject((int)Game.BonusModifier.fairy_bonus);
+		EscapeGenerator _scrChosenGenerator = this._alJewelEscaperTested[index] as EscapeGenerator;
+		this._scrGameObj[_scrChosenGenerator._iX, _scrChosenGenerator._iY].setEscapeObject((int)Game.BonusModifier.fairy_bonus);
 		this.playSound(this._scrSceneGame._sounds._acEscaper);
 	}
 
@@ -3038,12 +3038,12 @@ public class Game : MonoBehaviour
 	{
 		this._scrMessageController.PlayMessage(MessageController.M_HAPPY_MOMENT);
 		this._iActualGameState = Game._STATE_HAPPY;
-		float num = 0.7f - 0.04f * (_iMoves - 1);
-		if (num < 0.2f)
+		float _fJourneyTime = 0.7f - 0.04f * (_iMoves - 1);
+		if (_fJourneyTime < 0.2f)
 		{
-			num = 0.2f;
+			_fJourneyTime = 0.2f;
 		}
-		this._scrFireballController.SetJourneyTime(num);
+		this._scrFireballController.SetJourneyTime(_fJourneyTime);
 	}
 
 	/// <summary>
@@ -3052,20 +3052,20 @@ public class Game : MonoBehaviour
 	/// </summary>
 	private void happyMomentFireball()
 	{
-		int num = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_COLS);
-		int num2 = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_ROWS);
-		int num3 = 1000;
-		while (!this.isPossiblePosX(num) || !this.isPossiblePosY(num2) || !this.isPossibleGamePosition(num, num2) || !this.isPossibleToHappy(num, num2) || this.IsBonusOrExtra(num, num2))
+		int _iX = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_COLS);
+		int _iY = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_ROWS);
+		int _iTriesLeft = 1000;
+		while (!this.isPossiblePosX(_iX) || !this.isPossiblePosY(_iY) || !this.isPossibleGamePosition(_iX, _iY) || !this.isPossibleToHappy(_iX, _iY) || this.IsBonusOrExtra(_iX, _iY))
 		{
-			num = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_COLS);
-			num2 = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_ROWS);
-			num3--;
-			if (num3 == 0)
+			_iX = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_COLS);
+			_iY = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_ROWS);
+			_iTriesLeft--;
+			if (_iTriesLeft == 0)
 			{
 				break;
 			}
 		}
-		this._scrFireballController.PlayFireBallHappyMoment(num, num2, (int)Game.BonusModifier.cross_bomb_bonus, this._scrSceneGame._components._goHappyMoment.transform.position, this._scrGameObj[num, num2].transform.position);
+		this._scrFireballController.PlayFireBallHappyMoment(_iX, _iY, (int)Game.BonusModifier.cross_bomb_bonus, this._scrSceneGame._components._goHappyMoment.transform.position, this._scrGameObj[_iX, _iY].transform.position);
 		this._scrSceneGame.updateMoves();
 	}
 
@@ -4037,21 +4037,21 @@ public class Game : MonoBehaviour
 		{
 			this._scrSceneGame._components._goBonusRandomSelector.SetActive(true);
 			this._bBonusRandom = true;
-			ArrayList arrayList = new ArrayList();
+			ArrayList _alChosen = new ArrayList();
 			for (int i = 0; i < 6; i++)
 			{
-				int num = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_COLS);
-				int num2 = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_ROWS);
-				while (!this.isPossiblePosX(num) || !this.isPossiblePosY(num2) || !this.isPossibleGamePosition(num, num2) || !this.isPossibleToDestroy(num, num2, false) || this._scrGameObj[num, num2].isProtected() || !this._scrGameObj[num, num2].isEnable() || arrayList.Contains(this._scrGameObj[num, num2].gameObject))
+				int _iX = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_COLS);
+				int _iY = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_ROWS);
+				while (!this.isPossiblePosX(_iX) || !this.isPossiblePosY(_iY) || !this.isPossibleGamePosition(_iX, _iY) || !this.isPossibleToDestroy(_iX, _iY, false) || this._scrGameObj[_iX, _iY].isProtected() || !this._scrGameObj[_iX, _iY].isEnable() || _alChosen.Contains(this._scrGameObj[_iX, _iY].gameObject))
 				{
-					num = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_COLS);
-					num2 = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_ROWS);
+					_iX = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_COLS);
+					_iY = UnityEngine.Random.Range(0, this._confLevel._iTOTAL_ROWS);
 				}
-				arrayList.Add(this._scrGameObj[num, num2].gameObject);
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this._gameObjects._goPrefRandomScarab);
-				gameObject.transform.parent = this._gameObjects._goGameObjContainer.transform;
-				gameObject.GetComponent<RandomScarab>().SetDestination(this._scrGameObj[num, num2].gameObject.transform.localPosition);
-				this.addJewelToDestroy(num, num2);
+				_alChosen.Add(this._scrGameObj[_iX, _iY].gameObject);
+				GameObject _goScarab = UnityEngine.Object.Instantiate<GameObject>(this._gameObjects._goPrefRandomScarab);
+				_goScarab.transform.parent = this._gameObjects._goGameObjContainer.transform;
+				_goScarab.GetComponent<RandomScarab>().SetDestination(this._scrGameObj[_iX, _iY].gameObject.transform.localPosition);
+				this.addJewelToDestroy(_iX, _iY);
 			}
 			StartCoroutine(BoosterAC(_scrSceneGame._sounds._acRandomBooster));
 			StartCoroutine(RandomAnim());
