@@ -429,7 +429,7 @@ public class Game : MonoBehaviour
 		}
 		// The combo pass runs once refilling is done, so new matches are checked against the final
 		// layout.
-		if (this._bCheckForCombo && this.isJewelRespawnInProgress())
+		if (this._bCheckForCombo && this.isJewelRespawnDone())
 		{
 			this.checkForCombo();
 			return false;
@@ -437,7 +437,7 @@ public class Game : MonoBehaviour
 		if (!this.destroyGroupedGameObject(this._scrTmpSelected, this._scrTmpSwapped))
 		{
 			this._bGlobalProtection = false;
-			if (this.isJewelRespawnInProgress())
+			if (this.isJewelRespawnDone())
 			{
 				this.updateAutohint();
 			}
@@ -468,7 +468,7 @@ public class Game : MonoBehaviour
 			{
 				return false;
 			}
-			if (!this.isJewelRespawnInProgress())
+			if (!this.isJewelRespawnDone())
 			{
 				return false;
 			}
@@ -3439,9 +3439,9 @@ public class Game : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Despite the name, true when no refill is pending.
+	/// True when no refill is pending.
 	/// </summary>
-	private bool isJewelRespawnInProgress()
+	private bool isJewelRespawnDone()
 	{
 		return !this.IsWaitingSomeJewel();
 	}
@@ -3499,7 +3499,7 @@ public class Game : MonoBehaviour
 	/// <summary>
 	/// With _bWaitForExplosion set, true only when no explosion runs; otherwise always true.
 	/// </summary>
-	public bool isExplosionsInProgress()
+	public bool isExplosionsDone()
 	{
 		if (this._confGame._bWaitForExplosion)
 		{

@@ -311,8 +311,8 @@ public class Jewel : MonoBehaviour
 
     public void respawnJewel()
     {
-        // Respawn is only placed while the controller reports explosions in progress.
-        if (!_gameController.isExplosionsInProgress())
+        // Respawn is only placed once the controller reports the explosions done.
+        if (!_gameController.isExplosionsDone())
         {
             return;
         }
