@@ -97,7 +97,7 @@ public class SceneGamePause : Scene {
 	private void prepare() {
 		HideConfirmationWindow();
 		_components._goMask.SetActive(true);
-		IsMaskShown(true);
+		SetMaskShown(true);
 	}
 
 	public override void Hide() {
@@ -131,7 +131,7 @@ public class SceneGamePause : Scene {
 	}
 
 	// sets whether the mask is to be shown: it fades in, or fades out and switches off
-	public void IsMaskShown(bool _bShown) {
+	public void SetMaskShown(bool _bShown) {
 		maskShown = _bShown;
 		timer = 0;
 	}

@@ -437,7 +437,7 @@ public class ScenesController : MonoBehaviour {
 			if ( _scrOldScene != null )
 			{ 
 				timeout = _scrOldScene.GetHideTime();
-				_appController.GetSceneController()._scrSceneGamePause.IsMaskShown( false );
+				_appController.GetSceneController()._scrSceneGamePause.SetMaskShown( false );
 				StartCoroutine( _scrOldScene.HideWithDelay( 0.2f, _scrSceneGame ) );
 			}
 			_scrSceneActual = _scrNewScene;
