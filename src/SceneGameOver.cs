@@ -103,7 +103,7 @@ public class SceneGameOver : Scene
 
 	private bool showReward;
 
-	private int _iLevelEarnedScore;
+	private int _iLevelEarnedStars;
 	private int _iScore;
 	private int _iScoreBest;
 	private int _iStarsShown;
@@ -241,7 +241,7 @@ public class SceneGameOver : Scene
 		// a best of 0 rather than 1.
 		_iScoreBest = _iScoreBest == 1 ? 0 : _iScoreBest;
 
-		_iLevelEarnedScore	= _iEarnedStars;
+		_iLevelEarnedStars	= _iEarnedStars;
 
 		// The reward is granted only on the first three-star finish: the stored star count is read
 		// before SaveLevelScore below can overwrite it with 3, so this test must stay above that
@@ -693,7 +693,7 @@ public class SceneGameOver : Scene
 				
 		StartCoroutine(WaitForDelay());
 
-		setStarsSprites(_iLevelEarnedScore);
+		setStarsSprites(_iLevelEarnedStars);
 	}
 	
 	public void PlayAudio(AudioClip _clip)
