@@ -129,7 +129,7 @@ public class SceneGame : Scene
 
 	private ButtonFuncion _scrBtnRandom;
 
-	private Color c;
+	private Color warningColor;
 	private float pingPongMoves = 0; 
 	public int movesCounter;
 	public int scoreBeforeHappy;
@@ -608,9 +608,9 @@ public class SceneGame : Scene
 			}
 			
 			pingPongMoves = pingPongMoves + Time.deltaTime;
-			c = _fntTime.color;
-			c = Color.Lerp (new Color32 (255, 251, 197, 255), Color.red, Mathf.PingPong (pingPongMoves, 1));
-			_fntTime.color = c;
+			warningColor = _fntTime.color;
+			warningColor = Color.Lerp (new Color32 (255, 251, 197, 255), Color.red, Mathf.PingPong (pingPongMoves, 1));
+			_fntTime.color = warningColor;
 		}
 	}
 
@@ -866,27 +866,27 @@ public class SceneGame : Scene
 			switch (_eGameMode) { 
 			case eGameMode.moves:
 				_fntMoves.text = string.Empty + _iMoves;
-				c = _fntMoves.color;
-				c = Color.Lerp (new Color32 (255, 251, 197, 255), Color.red, Mathf.PingPong (pingPongMoves, 1));
-				_fntMoves.color = c;
+				warningColor = _fntMoves.color;
+				warningColor = Color.Lerp (new Color32 (255, 251, 197, 255), Color.red, Mathf.PingPong (pingPongMoves, 1));
+				_fntMoves.color = warningColor;
 				break;
 			case eGameMode.block:
 				_fntBlockMoves.text = string.Empty + _iMoves;
-				c = _fntBlockMoves.color;
-				c = Color.Lerp (new Color32 (255, 251, 197, 255), Color.red, Mathf.PingPong (pingPongMoves, 1));
-				_fntBlockMoves.color = c;
+				warningColor = _fntBlockMoves.color;
+				warningColor = Color.Lerp (new Color32 (255, 251, 197, 255), Color.red, Mathf.PingPong (pingPongMoves, 1));
+				_fntBlockMoves.color = warningColor;
 				break;
 			case eGameMode.downfall:
 				_fntDownfallMoves.text = string.Empty + _iMoves;
-				c = _fntDownfallMoves.color;
-				c = Color.Lerp (new Color32 (255, 251, 197, 255), Color.red, Mathf.PingPong (pingPongMoves, 1));
-				_fntDownfallMoves.color = c;
+				warningColor = _fntDownfallMoves.color;
+				warningColor = Color.Lerp (new Color32 (255, 251, 197, 255), Color.red, Mathf.PingPong (pingPongMoves, 1));
+				_fntDownfallMoves.color = warningColor;
 				break;
 			case eGameMode.escape:
 				_fntEscapeEscprsMoves.text = string.Empty + _iMoves;
-				c = _fntEscapeEscprsMoves.color;
-				c = Color.Lerp (new Color32 (255, 251, 197, 255), Color.red, Mathf.PingPong (pingPongMoves, 1));
-				_fntEscapeEscprsMoves.color = c;
+				warningColor = _fntEscapeEscprsMoves.color;
+				warningColor = Color.Lerp (new Color32 (255, 251, 197, 255), Color.red, Mathf.PingPong (pingPongMoves, 1));
+				_fntEscapeEscprsMoves.color = warningColor;
 				break;
 			}
 			pingPongMoves = pingPongMoves + Time.deltaTime;

@@ -33,7 +33,7 @@ public class ScenesController : MonoBehaviour {
 	private float lerpTimer;
 	private bool lerping;
 
-	private Color c;
+	private Color glowColor;
 	private float glowIntensity;
 
 	Scene _oldScene;
@@ -299,10 +299,10 @@ public class ScenesController : MonoBehaviour {
 		// Alpha swings between 0.5 and 1 with a period of 10 s, while the tint swings between warm
 		// white and white with a period of 20 s.
 		glowIntensity = Mathf.PingPong(Time.time / 10f, 0.5f) + 0.5f;
-		c = _sprLightGlow.color;
-		c = Color.Lerp(new Color32(255, 242, 223, 255), Color.white, Mathf.PingPong(Time.time / 10f, 1f));
-		c.a = glowIntensity;
-		_sprLightGlow.color = c;
+		glowColor = _sprLightGlow.color;
+		glowColor = Color.Lerp(new Color32(255, 242, 223, 255), Color.white, Mathf.PingPong(Time.time / 10f, 1f));
+		glowColor.a = glowIntensity;
+		_sprLightGlow.color = glowColor;
 		
 		// Fade runs in three phases: mask rises 0 to 1 over the first second, holds between 1 and
 		// 1.4 s, then falls 1 to 0 over the next second; gameTransition clears only once the fall
